@@ -1,0 +1,549 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using UnityEngine.Advertisements;
+
+public class cGameController : MonoBehaviourSingleton<cGameController> {
+    public cDrop MoneyBombDrop;
+    [Header("settegins")]
+    public int MaxBullets;
+    public int MaxSpeed;
+    public int MinBullets;
+    public int MinSpeed;
+    public int MaxMoney;
+    public float DropItemTextTime;
+    public float ShopCloseLoadLevelTime;
+    public float RankUpTime;
+
+    private bool x5 = false;
+    private bool x2 = false;
+
+    [Header("Stats")]
+    public int Lives;
+    public int Rank;
+    [HideInInspector]
+	public int[] ScoreList;
+
+	[HideInInspector]
+	public GameSave.statisticsV2 stats;
+
+    [Header("Score")]
+    public int MaxLivesScore;
+	public int PerfectScore;
+    public int Crystals6;
+    public int Crystals7;
+	public int ScoreWhenSkullCantNerf;
+    private int SkullCount = 0;
+    public int Bullets { get; set; }
+
+    public int Speed { get; set; }
+
+    public int LessSpeeds { get; set; }
+
+    public long Score { get; set; }
+
+    public int Money { get; set; }
+
+	void Start () {
+		ScoreList = new int[100];
+
+        x5 = false;
+        x2 = false;
+
+        MonoBehaviourSingleton<cGUI>.instance.UpdateScoreText(Score);
+        MonoBehaviourSingleton<cGUI>.instance.ShowLives(Lives);
+        MonoBehaviourSingleton<cGUI>.instance.UpdateMoneyText(Money);
+        MonoBehaviourSingleton<cGUI>.instance.setSpeedValue((int) MonoBehaviourSingleton<cPlayer>.instance.speed);
+	
+		stats = new GameSave.statisticsV2();
+	}
+
+	private static int currentScoreIndex = 0;
+
+	public static void sPerfect(){
+		AddScore(MonoBehaviourSingleton<cGameController>.instance.PerfectScore);
+		ShowText("*** Perfect ***");
+		StatisticPerfectCountAdd();
+	}
+
+	public static void StatisticDeathsAdd(){
+		MonoBehaviourSingleton<cGameController>.instance.stats.Deaths ++;
+	}
+	public static void StatisticKilledEnemiesAdd(){
+		MonoBehaviourSingleton<cGameController>.instance.stats.KilledEnemies ++;
+	}
+	public static void StatisticKilledBossAdd(){
+		MonoBehaviourSingleton<cGameController>.instance.stats.KilledBoss ++;
+	}
+	public static void StatisticCompleteLevelsAdd(){
+		MonoBehaviourSingleton<cGameController>.instance.stats.CompleteLevels ++;
+	}
+	public static void StatisticKilledBigBossAdd(){
+		MonoBehaviourSingleton<cGameController>.instance.stats.KilledBigBoss++;
+	}
+	public static void StatisticExtraBulletsAdd(){
+		MonoBehaviourSingleton<cGameController>.instance.stats.ExtraBullets ++;
+	}
+	public static void StatisticExtraSpeedsAdd(){
+		MonoBehaviourSingleton<cGameController>.instance.stats.ExtraSpeeds ++;
+	}
+	public static void StatisticHighestLevel(int i){
+		MonoBehaviourSingleton<cGameController>.instance.stats.HighestLevel = i;
+	}
+	/// <summary>
+	/// Keeps running means without storing every sample: old mean times old count plus the new
+	/// value, divided by the new count. Example: mean speed 10 over 3 storms, new speed 14 gives
+	/// (14 + 30) / 4 = 11.
+	/// </summary>
+	public static void StatisticMeteorstormsAdd(float speed, float distance){
+
+		int newMeteorstormsCount = MonoBehaviourSingleton<cGameController>.instance.stats.Meteorstorms + 1;
+
+		// Sums are taken in double and read the old count before it is updated below; updating
+		// Meteorstorms first would weight the old mean by the wrong count.
+		double newMeteorstormsSpeedAverage = speed + MonoBehaviourSingleton<cGameController>.instance.stats.MeteorstormsSpeedAverage * MonoBehaviourSingleton<cGameController>.instance.stats.Meteorstorms;
+		double newMeteorstormsDistanceAverage = distance + MonoBehaviourSingleton<cGameController>.instance.stats.MeteorstormsDistanceAverage * MonoBehaviourSingleton<cGameController>.instance.stats.Meteorstorms;
+
+
+		MonoBehaviourSingleton<cGameController>.instance.stats.Meteorstorms = newMeteorstormsCount;
+		MonoBehaviourSingleton<cGameController>.instance.stats.MeteorstormsSpeedAverage = (float) (newMeteorstormsSpeedAverage / newMeteorstormsCount);
+		MonoBehaviourSingleton<cGameController>.instance.stats.MeteorstormsDistanceAverage = (float) (newMeteorstormsDistanceAverage / newMeteorstormsCount);
+
+	}
+	public static void StatisticPerfectCountAdd(){
+		MonoBehaviourSingleton<cGameController>.instance.stats.PerfectCount ++;
+
+	}
+	public static void MeteorStrom(){
+		MonoBehaviourSingleton<cLevelsController>.instance.Meteorstrom();
+	}
+
+    public static void ShowText(string s)
+    {
+		MonoBehaviourSingleton<cGUI>.instance.ShowText(s, MonoBehaviourSingleton<cGameController>.instance.DropItemTextTime);
+    }
+    public static void ShowGameOver()
+    {
+        MonoBehaviourSingleton<cGUI>.instance.ShowGameOver();
+    }
+    /// <summary>
+    /// Cancelling the pending reset first means a new pickup restarts the full timer instead of
+    /// ending early when an older timer fires.
+    /// </summary>
+    public void ScoreX2bonus(float time)
+    {
+        if (this.IsInvoking("ScorebonusCancel"))
+        {
+            this.CancelInvoke("ScorebonusCancel");
+        }
+        // x2 and x5 are kept mutually exclusive; taking x2 during x5 drops to x2 for the new
+        // duration.
+        MonoBehaviourSingleton<cGameController>.instance.x2 = true;
+        MonoBehaviourSingleton<cGameController>.instance.x5 = false;
+        cGUI.instance.x2.SetActive(true);
+        cGUI.instance.x5.SetActive(false);
+        this.Invoke("ScorebonusCancel", time);
+        ShowText("Score X2");
+    }
+    public void ScoreX5bonus(float time)
+    {
+        if (this.IsInvoking("ScorebonusCancel"))
+        {
+            this.CancelInvoke("ScorebonusCancel");
+        }
+        MonoBehaviourSingleton<cGameController>.instance.x2 = false;
+        MonoBehaviourSingleton<cGameController>.instance.x5 = true;
+        cGUI.instance.x2.SetActive(false);
+        cGUI.instance.x5.SetActive(true);
+        this.Invoke("ScorebonusCancel", time);
+        ShowText("Score X5");
+    }
+    /// <summary>
+    /// Called by Invoke after the bonus time; clears both multipliers and their HUD markers.
+    /// </summary>
+    private void ScorebonusCancel() {
+        MonoBehaviourSingleton<cGameController>.instance.x2 = false;
+        MonoBehaviourSingleton<cGameController>.instance.x5 = false;
+        cGUI.instance.x2.SetActive(false);
+        cGUI.instance.x5.SetActive(false);
+        
+    }
+    /// <summary>
+    /// Clamped to MaxMoney after doubling. Example: MaxMoney 999 and Money 600 gives 1200, stored
+    /// as 999.
+    /// </summary>
+    public static void MoneyDouble()
+    {
+        MonoBehaviourSingleton<cGameController>.instance.Money *= 2;
+        if (MonoBehaviourSingleton<cGameController>.instance.Money >= MonoBehaviourSingleton<cGameController>.instance.MaxMoney)
+        {
+            MonoBehaviourSingleton<cGameController>.instance.Money = MonoBehaviourSingleton<cGameController>.instance.MaxMoney;
+        }
+        MonoBehaviourSingleton<cGUI>.instance.UpdateMoneyText(MonoBehaviourSingleton<cGameController>.instance.Money);
+        ShowText("Money Double");
+    }
+    public static void MoneyBomb()
+    {
+        MonoBehaviourSingleton<cLevelsController>.instance.AccualPlayLevel.moneyBomb(MonoBehaviourSingleton<cGameController>.instance.MoneyBombDrop);
+        ShowText("Money Bomb");
+    }
+    public static void AddCrystal(CrystalColor colr)
+    {
+		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(colr, true);
+        ShowText("Rank Maker");
+    }
+    
+    /// <summary>
+    /// Pays a bonus only when all six coloured crystals are held; Silver is optional and upgrades
+    /// the payout from Crystals6 to Crystals7. All seven are then cleared, Silver included.
+    /// </summary>
+    public static void CrystalColection()
+    {
+        if (MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Blue) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Green) && 
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Orange) && 
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Purple) && 
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Red) && 
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Yellow)) {
+			if (MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Silver))
+			{
+				AddScore(MonoBehaviourSingleton<cGameController>.instance.Crystals7);
+				ShowText("Extra Score " + MonoBehaviourSingleton<cGameController>.instance.Crystals7);
+			}
+			else
+			{
+				AddScore(MonoBehaviourSingleton<cGameController>.instance.Crystals6);
+				ShowText("Extra Score " + MonoBehaviourSingleton<cGameController>.instance.Crystals6);
+			}
+
+			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Blue,false);
+			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Green,false);
+			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Orange,false);
+			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Purple,false);
+			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Red,false);
+			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Yellow,false);
+			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Silver,false);
+		}
+	}
+
+    public static bool HaveCrystals6()
+    {
+        if (MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Blue) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Green) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Orange) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Purple) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Red) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Yellow))
+        {
+            return true;
+		}
+		return false;
+    }
+    public static bool HaveCrystals7()
+    {
+        if (MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Blue) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Green) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Orange) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Purple) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Red) &&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Yellow)&&
+            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Silver))
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public static void RemoveCrystals()
+    {
+		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Blue, false);
+		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Green, false);
+		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Orange, false);
+		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Purple, false);
+		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Red, false);
+		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Yellow, false);
+		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Silver, false);
+	}
+
+
+    /// <summary>
+    /// Each pickup raises the gun's ammo cap by 5, clamped to MaxBullets; the Bullets counter still
+    /// increments even when the cap is already reached.
+    /// </summary>
+    public static void AddBullet()
+    {
+        MonoBehaviourSingleton<cGameController>.instance.Bullets++;
+        MonoBehaviourSingleton<cPlayer>.instance.gun.AddMAXbulletCount(5);
+        if (MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount > MonoBehaviourSingleton<cGameController>.instance.MaxBullets) {
+            MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount = MonoBehaviourSingleton<cGameController>.instance.MaxBullets;
+            // Adding 0 after setting MAXbulletCount directly appears to let the gun refresh from
+            // the clamped value.
+            MonoBehaviourSingleton<cPlayer>.instance.gun.AddMAXbulletCount(0);
+        }
+		ShowText("Extra Bullet");
+
+	}
+    /// <summary>
+    /// Speed step is +3 per pickup, capped at MaxSpeed; the HUD shows the speed truncated to int.
+    /// </summary>
+    public static void AddSpeed()
+    {
+        MonoBehaviourSingleton<cGameController>.instance.Speed ++;
+        MonoBehaviourSingleton<cPlayer>.instance.speed += 3;
+        if (MonoBehaviourSingleton<cPlayer>.instance.speed > MonoBehaviourSingleton<cGameController>.instance.MaxSpeed)
+        {
+            MonoBehaviourSingleton<cPlayer>.instance.speed = MonoBehaviourSingleton<cGameController>.instance.MaxSpeed;
+        }
+        MonoBehaviourSingleton<cGUI>.instance.setSpeedValue((int)MonoBehaviourSingleton<cPlayer>.instance.speed);
+		ShowText("Extra Speed");
+		}
+
+    /// <summary>
+    /// Slowdown step is 6, twice the pickup step, floored at MinSpeed.
+    /// </summary>
+    public static void LessSpeed()
+    {
+        MonoBehaviourSingleton<cGameController>.instance.LessSpeeds++;
+        MonoBehaviourSingleton<cPlayer>.instance.speed -= 6;
+        if (MonoBehaviourSingleton<cPlayer>.instance.speed < MonoBehaviourSingleton<cGameController>.instance.MinSpeed)
+        {
+            MonoBehaviourSingleton<cPlayer>.instance.speed = MonoBehaviourSingleton<cGameController>.instance.MinSpeed;
+        }
+        MonoBehaviourSingleton<cGUI>.instance.setSpeedValue((int)MonoBehaviourSingleton<cPlayer>.instance.speed);
+    }
+    /// <summary>
+    /// The multiplier is applied here, so every score source, including perfects, crystal bonuses
+    /// and skull compensation, is doubled or quintupled while a bonus is running. x5 wins if both
+    /// flags were ever set.
+    /// </summary>
+    public static void AddScore(int score)
+    {
+        if (MonoBehaviourSingleton<cGameController>.instance.x5)
+        {
+            score *= 5;
+        }
+        else if(MonoBehaviourSingleton<cGameController>.instance.x2)
+        {
+            score *= 2;
+        }
+        // ScoreList is a ring of 100 slots; once the index passes the end it wraps to 0 and later
+        // scores add onto the old slot values instead of replacing them.
+        if (currentScoreIndex >= MonoBehaviourSingleton<cGameController>.instance.ScoreList.Length)
+        {
+            currentScoreIndex = 0;
+        }
+
+        // The index is static, so it is shared across scene reloads while ScoreList is recreated
+        // in Start.
+        MonoBehaviourSingleton<cGameController>.instance.ScoreList[currentScoreIndex++] += score;
+        MonoBehaviourSingleton<cGameController>.instance.Score += score;
+        MonoBehaviourSingleton<cGUI>.instance.UpdateScoreText(MonoBehaviourSingleton<cGameController>.instance.Score);
+	}
+
+	/// <summary>
+	/// Lives rise only while below 3; at 3 or more the pickup pays MaxLivesScore instead. The check
+	/// is before adding, so AddLive(2) at 2 lives yields 4.
+	/// </summary>
+	public static void AddLive(int i)
+	{
+	    if (MonoBehaviourSingleton<cGameController>.instance.Lives < 3) {
+	        MonoBehaviourSingleton<cGameController>.instance.Lives += i;
+	    }
+	    else {
+	        AddScore(MonoBehaviourSingleton<cGameController>.instance.MaxLivesScore);
+	    }
+        MonoBehaviourSingleton<cGUI>.instance.ShowLives(MonoBehaviourSingleton<cGameController>.instance.Lives);
+		ShowText("Extra Live");
+	}
+
+    /// <summary>
+    /// Lives drop only while above 0, but by the full amount, so LessLive(2) at 1 life yields -1.
+    /// </summary>
+    public static void LessLive(int i)
+    {
+        if (MonoBehaviourSingleton<cGameController>.instance.Lives > 0) {
+            MonoBehaviourSingleton<cGameController>.instance.Lives -= i;
+        }
+        MonoBehaviourSingleton<cGUI>.instance.ShowLives(MonoBehaviourSingleton<cGameController>.instance.Lives);
+    }
+
+    public static void AddMoney(int i)
+    {
+        // Sums at or over MaxMoney are clamped to MaxMoney.
+        if (MonoBehaviourSingleton<cGameController>.instance.Money + i >= MonoBehaviourSingleton<cGameController>.instance.MaxMoney)
+        {
+            MonoBehaviourSingleton<cGameController>.instance.Money = MonoBehaviourSingleton<cGameController>.instance.MaxMoney;
+        }
+        else
+        {
+            MonoBehaviourSingleton<cGameController>.instance.Money += i;
+        }
+        MonoBehaviourSingleton<cGUI>.instance.UpdateMoneyText(MonoBehaviourSingleton<cGameController>.instance.Money);
+		ShowText("Money");
+	}
+	public static void AddShield(int i)
+	{
+        MonoBehaviourSingleton<cPlayer>.instance.ActiveShield(i);
+		ShowText("Shield");
+	}
+	/// <summary>
+	/// Ship input is disabled while the shop is open and restored in CloseShop.
+	/// </summary>
+	public static void OpenShop()
+	{
+		cGUI.instance.showShop();
+        cPlayer.ShipInputActive = false;
+    }
+	/// <summary>
+	/// After the shop, a full crystal set shows the rank-up screen (Crystals7 payout if Silver is
+	/// held, otherwise Crystals6); only without a set is the next level loaded here, otherwise
+	/// RankUPClose loads it.
+	/// </summary>
+	public static void CloseShop()
+	{
+        cPlayer.ShipInputActive = true;
+        cGUI.instance.closeShop(HaveCrystals6());
+        if (HaveCrystals7())
+        {
+            cGUI.instance.ShowRankUP(cGUI.instance.RankScript.GetNextRank(), MonoBehaviourSingleton<cGameController>.instance.Crystals7);
+        }
+        else if (HaveCrystals6()) {
+            cGUI.instance.ShowRankUP(cGUI.instance.RankScript.GetNextRank(), MonoBehaviourSingleton<cGameController>.instance.Crystals6);
+        } else {
+            MonoBehaviourSingleton<cLevelsController>.instance.InstanceLevelTime(MonoBehaviourSingleton<cGameController>.instance.ShopCloseLoadLevelTime);
+        }
+    }
+    /// <summary>
+    /// The crystal check must run before RemoveCrystals, or the payout would always fall to
+    /// Crystals6.
+    /// </summary>
+    public static void RankUP()
+    {
+        cGUI.instance.RankScript.RankUp();
+        if (HaveCrystals7())
+        {
+            AddScore(MonoBehaviourSingleton<cGameController>.instance.Crystals7);
+        }
+        else
+        {
+            AddScore(MonoBehaviourSingleton<cGameController>.instance.Crystals6);
+        }
+
+      
+        RemoveCrystals();
+    }
+    public static void RankUPClose()
+    {
+        MonoBehaviourSingleton<cLevelsController>.instance.InstanceLevelTime(MonoBehaviourSingleton<cGameController>.instance.RankUpTime);
+    }
+	public static void StartLevel(int count,string name)
+	{
+		MonoBehaviourSingleton<cGUI>.instance.PlayLevelNameAnim(count, name);
+
+	}
+	public static void PlayMeteorstromAnim(string name)
+	{
+		MonoBehaviourSingleton<cGUI>.instance.PlayMeteorstromAnim(name);
+	}
+	public static void CanShot(bool amount)
+	{
+		MonoBehaviourSingleton<cPlayer>.instance.CanShot = amount;
+	}
+
+    /// <summary>
+    /// Red, Green and Blue skulls in that order form a combo: Red sets SkullCount to 1 only from 0,
+    /// and a second Red in a row resets it to 0.
+    /// </summary>
+    public static void RedSkull()
+    {
+        {
+            MonoBehaviourSingleton<cPlayer>.instance.gun.nerfGUN();
+            ShowText("Sucker");
+            if (MonoBehaviourSingleton<cGameController>.instance.SkullCount == 0)
+            {
+                MonoBehaviourSingleton<cGameController>.instance.SkullCount += 1;
+            }
+            else
+            {
+                MonoBehaviourSingleton<cGameController>.instance.SkullCount = 0;
+            }
+            // Compensation is paid only when speed is already exactly at MinSpeed before this
+            // slowdown, so the hit that reaches the floor pays nothing.
+            if (MonoBehaviourSingleton<cPlayer>.instance.speed == MonoBehaviourSingleton<cGameController>.instance.MinSpeed)
+            {
+                AddScore(MonoBehaviourSingleton<cGameController>.instance.ScoreWhenSkullCantNerf);
+            }
+            MonoBehaviourSingleton<cGameController>.instance.LessSpeeds++;
+            MonoBehaviourSingleton<cPlayer>.instance.speed -= 6;
+            if (MonoBehaviourSingleton<cPlayer>.instance.speed < MonoBehaviourSingleton<cGameController>.instance.MinSpeed)
+            {
+                MonoBehaviourSingleton<cPlayer>.instance.speed = MonoBehaviourSingleton<cGameController>.instance.MinSpeed;
+            }
+            MonoBehaviourSingleton<cGUI>.instance.setSpeedValue((int)MonoBehaviourSingleton<cPlayer>.instance.speed);
+        }
+    }
+
+    public static void GreenSkull()
+    {
+        {
+            MonoBehaviourSingleton<cPlayer>.instance.gun.nerfGUN();
+            ShowText("Sucker");
+            // Green advances the combo only straight after Red; any other state resets it.
+            if (MonoBehaviourSingleton<cGameController>.instance.SkullCount == 1)
+            {
+                MonoBehaviourSingleton<cGameController>.instance.SkullCount += 1;
+            }
+            else
+            {
+                MonoBehaviourSingleton<cGameController>.instance.SkullCount = 0;
+            }
+            if (MonoBehaviourSingleton<cPlayer>.instance.speed == MonoBehaviourSingleton<cGameController>.instance.MinSpeed)
+            {
+                AddScore(MonoBehaviourSingleton<cGameController>.instance.ScoreWhenSkullCantNerf);
+            }
+            MonoBehaviourSingleton<cGameController>.instance.LessSpeeds++;
+            MonoBehaviourSingleton<cPlayer>.instance.speed -= 6;
+            if (MonoBehaviourSingleton<cPlayer>.instance.speed < MonoBehaviourSingleton<cGameController>.instance.MinSpeed)
+            {
+                MonoBehaviourSingleton<cPlayer>.instance.speed = MonoBehaviourSingleton<cGameController>.instance.MinSpeed;
+            }
+            MonoBehaviourSingleton<cGUI>.instance.setSpeedValue((int)MonoBehaviourSingleton<cPlayer>.instance.speed);
+        }
+    }
+
+    /// <summary>
+    /// Blue after Red then Green awards the Energy gun instead of a nerf; any other order nerfs.
+    /// Either way the ammo cap drops by 5, floored at MinBullets.
+    /// </summary>
+    public static void BlueSkull()
+    {
+
+        if (MonoBehaviourSingleton<cGameController>.instance.SkullCount == 2)
+        {
+            ShowText("Skull Bonus Red-Green-Blue");
+            MonoBehaviourSingleton<cPlayer>.instance.gun.SetGun(GunType.Energy);
+            MonoBehaviourSingleton<cGameController>.instance.SkullCount = 0;
+        }
+        else
+        {
+            MonoBehaviourSingleton<cGameController>.instance.SkullCount = 0;
+            MonoBehaviourSingleton<cPlayer>.instance.gun.nerfGUN();
+            ShowText("Sucker");
+        }
+        // Checked before the cut, so compensation is paid only when the cap was already at
+        // MinBullets.
+        if (MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount == MonoBehaviourSingleton<cGameController>.instance.MinBullets)
+        {
+            AddScore(MonoBehaviourSingleton<cGameController>.instance.ScoreWhenSkullCantNerf);
+        }
+        // Bullets is decremented even when the cap is already at the floor.
+        MonoBehaviourSingleton<cGameController>.instance.Bullets--;
+        MonoBehaviourSingleton<cPlayer>.instance.gun.AddMAXbulletCount(-5);
+        if (MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount < MonoBehaviourSingleton<cGameController>.instance.MinBullets)
+        {
+            MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount = MonoBehaviourSingleton<cGameController>.instance.MinBullets;
+            MonoBehaviourSingleton<cPlayer>.instance.gun.AddMAXbulletCount(0);
+        }
+    }
+}
