@@ -274,6 +274,7 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     public static void AddBullet()
     {
         MonoBehaviourSingleton<cGameController>.instance.Bullets++;
+        StatisticExtraBulletsAdd();
         MonoBehaviourSingleton<cPlayer>.instance.gun.AddMAXbulletCount(5);
         if (MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount > MonoBehaviourSingleton<cGameController>.instance.MaxBullets) {
             MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount = MonoBehaviourSingleton<cGameController>.instance.MaxBullets;
@@ -290,6 +291,7 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     public static void AddSpeed()
     {
         MonoBehaviourSingleton<cGameController>.instance.Speed ++;
+        StatisticExtraSpeedsAdd();
         MonoBehaviourSingleton<cPlayer>.instance.speed += 3;
         if (MonoBehaviourSingleton<cPlayer>.instance.speed > MonoBehaviourSingleton<cGameController>.instance.MaxSpeed)
         {
@@ -522,7 +524,7 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
         if (MonoBehaviourSingleton<cGameController>.instance.SkullCount == 2)
         {
             ShowText("Skull Bonus Red-Green-Blue");
-            MonoBehaviourSingleton<cPlayer>.instance.gun.SetGun(GunType.Energy);
+            MonoBehaviourSingleton<cPlayer>.instance.gun.SetGun(A.eGun.Energy);
             MonoBehaviourSingleton<cGameController>.instance.SkullCount = 0;
         }
         else

@@ -319,7 +319,7 @@ public class cLevel : MonoBehaviour {
 
             cEnemy2 Attaker = Enemies[Random.Range(0, Enemies.Count)];
             // A pick that is not idle wastes this turn, but the timer still resets.
-            if (Attaker.AccualState == cEnemy2.dj.Idle) {
+            if (Attaker.AccualState == cEnemy2.State.Idle) {
                 Attaker.startAttack(AttackCount);
             }
             AttackTimer = 0;
@@ -338,7 +338,7 @@ public class cLevel : MonoBehaviour {
             if (random < AttackSoloPercent) {
                 int NrEnemy = Random.Range(0, Enemies.Count);
                 cEnemy2 Attaker = Enemies[NrEnemy];
-                if (Attaker.AccualState == cEnemy2.dj.Idle) {
+                if (Attaker.AccualState == cEnemy2.State.Idle) {
                     Attaker.startAttack(0);
                 }
             }
