@@ -120,7 +120,7 @@ namespace UnityEngine
         }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
-            return Engine.ActiveObjects().FindAll(g => g.tag == tag).ToArray();
+            return Engine.Objects().FindAll(g => g.tag == tag).ToArray();
         }
     }
 

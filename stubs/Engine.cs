@@ -83,7 +83,7 @@ namespace UnityEngine
         }
 
         /// <summary>Every active object of the running scene, parents before children.</summary>
-        internal static List<GameObject> ActiveObjects()
+        public static List<GameObject> Objects()
         {
             var list = new List<GameObject>();
             foreach (GameObject r in roots.ToArray()) Active(r, list);
@@ -99,7 +99,7 @@ namespace UnityEngine
         static List<MonoBehaviour> Behaviours()
         {
             var list = new List<MonoBehaviour>();
-            foreach (GameObject g in ActiveObjects())
+            foreach (GameObject g in Objects())
                 foreach (Component c in g.components)
                     if (c is MonoBehaviour b && b.enabled) list.Add(b);
             return list;
@@ -293,7 +293,7 @@ namespace UnityEngine
         // ---- physics: boxes, enter and exit messages after each fixed step ----
         static void PhysicsStep()
         {
-            List<GameObject> active = ActiveObjects();
+            List<GameObject> active = Objects();
             var colliders = new List<Behaviour>();
             foreach (GameObject g in active)
                 foreach (Component c in g.components)
