@@ -101,11 +101,16 @@ public static class Program {
         var now = new Dictionary<string, string>();
         foreach (GameObject g in Engine.Objects()) {
             Text t = g.GetComponent<Text>();
+            Slider slider = g.GetComponent<Slider>();
             string key = t != null && g.name == "Value" ? g.transform.parent.name : g.name;
             if (t != null) {
                 now[key] = t.text.Replace("\n", " | ");
+            } else if (slider != null) {
+                now[key] = slider.value.ToString("F0", CultureInfo.InvariantCulture) + " / " + slider.maxValue.ToString("F0", CultureInfo.InvariantCulture);
             } else if (g.name.EndsWith("Panel")) {
                 now[key] = "open";
+            } else if (g.transform.parent != null && g.transform.parent.name == "Canvas") {
+                now[key] = "shown";
             }
         }
         string output = "";
@@ -115,8 +120,8 @@ public static class Program {
             }
         }
         foreach (var pair in shown) {
-            if (!now.ContainsKey(pair.Key) && pair.Key.EndsWith("Panel")) {
-                output += pair.Key + ": closed\n";
+            if (!now.ContainsKey(pair.Key)) {
+                output += pair.Key + (pair.Value == "open" ? ": closed\n" : ": hidden\n");
             }
         }
         shown = now;

@@ -414,7 +414,7 @@ public static class Scenes {
         GameObject[] previews = new GameObject[10];
         for (eGun g = eGun.Single; g <= eGun.Energy; g++) {
             previews[(int)g] = Hidden("Preview " + g, gui.ShopPanel.transform);
-            Label("Name", previews[(int)g].transform, g + " gun");
+            Label("Gun", previews[(int)g].transform, g + " gun");
         }
         shopGuns.SingleShoot = previews[0];
         shopGuns.DoubleShoot = previews[1];
@@ -438,7 +438,7 @@ public static class Scenes {
         cGameOver over = gui.GameOverPanel.AddComponent<cGameOver>();
         over.GameOverScore = Label("Game Over", gui.GameOverPanel.transform);
         over.Input = Obj("Name Field", gui.GameOverPanel.transform);
-        over.nickname = Label("Name", over.Input.transform);
+        over.nickname = Label("Nickname", over.Input.transform);
         over.OkText = Label("Ok", gui.GameOverPanel.transform, "OK");
         gui.GameOver = over;
 
@@ -449,7 +449,7 @@ public static class Scenes {
     public static void BuildMenu() {
         Transform panel = Obj("Statistics Panel").transform;
         cStaticitc stats = panel.gameObject.AddComponent<cStaticitc>();
-        foreach (var field in typeof(cStaticitc).GetFields()) {
+        foreach (var field in typeof(cStaticitc).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly)) {
             GameObject entry = Obj(field.Name, panel);
             Label("Value", entry.transform);
             field.SetValue(stats, entry);
