@@ -62,7 +62,7 @@ public static class Program {
             return Look();
         } else if (w[0] == "type" && w.Length > 1 && cGUI.instance != null) {
             cGUI.instance.GameOver.nickname.text = line.Substring(5).Trim();
-        } else if (w[0] == "load" && w.Length == 2) {
+        } else if (w[0] == "load" && w.Length == 2 && (w[1] == "game" || w[1] == "menu")) {
             SceneManager.LoadScene(w[1]);
             Engine.Frame();
         } else if (w[0] == "click" && w.Length > 1 && cGUI.instance != null) {

@@ -217,25 +217,18 @@ public static class Scenes {
         GameObject fighter = Enemy<cEnemy2>("Fighter", effect, enemyBullet, attacks);
         GameObject gunner = Enemy<Enemy18>("Gunner", effect, enemyBullet, attacks);
         gunner.GetComponent<Enemy18>().Bullets = new[] { enemyBullet, heavyBullet };
-        var bosses = new cBoss[3];
-        for (int i = 0; i < 3; i++) {
-            bosses[i] = Boss<cBoss>("Boss " + (i + 1), "Boss", 1000, effect, 2, 2);
+        var bosses = new cBoss[4];
+        for (int i = 0; i < 4; i++) {
+            bosses[i] = i < 3 ? Boss<cBoss>("Boss " + (i + 1), "Boss", 1000, effect, 2, 2) : Boss<cBoss18>("Boss 18", "Boss", 1000, effect, 2, 2);
             bosses[i].BossBullet = aimedBullet;
             bosses[i].ShootFeqrency = 2;
-            bosses[i].shootFunction = i + 1;
+            bosses[i].shootFunction = i < 3 ? i + 1 : 1;
             bosses[i].FlySpeed = 3;
             bosses[i].maxX = 10;
             bosses[i].maxY = 8;
             bosses[i].minY = 2;
         }
-        cBoss18 boss18 = Boss<cBoss18>("Boss 18", "Boss", 1000, effect, 2, 2);
-        boss18.BossBullets = new[] { aimedBullet, heavyBullet };
-        boss18.BossBullet = aimedBullet;
-        boss18.ShootFeqrency = 2;
-        boss18.FlySpeed = 3;
-        boss18.maxX = 10;
-        boss18.maxY = 8;
-        boss18.minY = 2;
+        ((cBoss18)bosses[3]).BossBullets = new[] { aimedBullet, heavyBullet };
         GameObject hitParticle = Prefab("Hit Particle", "Clear");
         cBigBoss1 big1 = Boss<cBigBoss1>("Big Boss 1", "BigBoss", 3000, effect, 6, 3);
         big1.HitParticle = hitParticle;
@@ -260,7 +253,7 @@ public static class Scenes {
             Level("Heavy Guard", levelDrop, new[] { Formation(gunner, 4, 7, 4), Formation(fighter, 4, 5, 2) }, (bosses[0].gameObject, 0, 6)),
             Level("Twin Stars", levelDrop, new[] { Formation(fighter, 3, 5, 2) }, (bosses[1].gameObject, -5, 6), (bosses[2].gameObject, 5, 6)),
             Level("Fortress", bigDrop, new[] { Formation(fighter, 3, 3, 1) }, (big1.gameObject, 0, 7)),
-            Level("Red Eye", levelDrop, new[] { Formation(gunner, 5, 7, 4) }, (boss18.gameObject, 0, 5)),
+            Level("Red Eye", levelDrop, new[] { Formation(gunner, 5, 7, 4) }, (bosses[3].gameObject, 0, 5)),
             Level("Citadel", bigDrop, new cLevel.cLevelStart[0], (big2.gameObject, 0, 7)),
             Level("Black Sun", bigDrop, new[] { Formation(fighter, 3, 4, 2) }, (big3.gameObject, 0, 7)),
         };
