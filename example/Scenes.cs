@@ -111,7 +111,7 @@ public static class Scenes {
             Count = count, Enemy = enemy, Angle = -110, mirrorAngle = true,
             EnemyPos = new Vector2(-1, y), EnemyPosOffset = new Vector2(-1.5f, 0),
             positions = new[] { new Vector2(-10, side), new Vector2(-4, side - 2) },
-            EnemyResp = new Vector2(-12, 10), EnemyRespOffset = new Vector2(-1, 0), mirror = true,
+            EnemyResp = new Vector2(-12, y + 3), EnemyRespOffset = new Vector2(-1, 0), mirror = true,
         };
     }
 
@@ -167,9 +167,9 @@ public static class Scenes {
         GameObject sound = Prefab("Sound", "Clear");
         GameObject playerBullet = Bullet("Bullet", "playerBullet", cBullet.Owner.player, 50, 15);
         GameObject piercing = Bullet("Piercing Bullet", "playerBullet", cBullet.Owner.player, 50, 15, 3);
-        GameObject enemyBullet = Bullet("Enemy Bullet", "EnemyBullet", cBullet.Owner.enemy, 25, -8);
-        GameObject aimedBullet = Bullet("Boss Bullet", "EnemyBullet", cBullet.Owner.enemy, 25, 8);
-        GameObject heavyBullet = Bullet("Heavy Bullet", "EnemyBullet", cBullet.Owner.enemy, 50, -6);
+        GameObject enemyBullet = Bullet("Enemy Bullet", "EnemyBullet", cBullet.Owner.enemy, 10, -8);
+        GameObject aimedBullet = Bullet("Boss Bullet", "EnemyBullet", cBullet.Owner.enemy, 10, 8);
+        GameObject heavyBullet = Bullet("Heavy Bullet", "EnemyBullet", cBullet.Owner.enemy, 20, -6);
         GameObject[] attacks = new GameObject[2];
         for (int i = 0; i < 2; i++) {
             attacks[i] = Prefab("Attack " + i);
@@ -195,7 +195,7 @@ public static class Scenes {
             g.GetComponent<cPickup>().kind = k;
             g.GetComponent<cPickup>().value = k == cPickup.Kind.AddLive ? 1 : 10;
             pickups.Add(g);
-            drops.Add(Item(g, 3));
+            drops.Add(Item(g, k == cPickup.Kind.MeteorStrom ? 8 : 3));
         }
         cDrop levelDrop = Prefab("Level Drop").AddComponent<cDrop>();
         levelDrop.DropChance = 30;
@@ -257,7 +257,7 @@ public static class Scenes {
             Level("Citadel", bigDrop, new cLevel.cLevelStart[0], (big2.gameObject, 0, 7)),
             Level("Black Sun", bigDrop, new[] { Formation(fighter, 3, 4, 2) }, (big3.gameObject, 0, 7)),
         };
-        levels[3].GetComponent<cLevel>().ShowShopAtStart = true;
+        levels[2].GetComponent<cLevel>().ShowShopAtStart = true;
 
         // The meteor storm: asteroids and drop items that fall with the storm's speed.
         cMeteors storm = Prefab("Meteor Storm").AddComponent<cMeteors>();
