@@ -203,7 +203,7 @@ public static class Scenes {
         levelDrop.Drop = drops.ToArray();
         levelDrop.BossDrop = crystals.ToArray();
         cDrop bigDrop = Prefab("Big Boss Drop").AddComponent<cDrop>();
-        bigDrop.DropChance = 100;
+        bigDrop.DropChance = 30;
         bigDrop.DropCount = 6;
         bigDrop.Drop = drops.ToArray();
         bigDrop.BossDrop = crystals.ToArray();
@@ -252,7 +252,7 @@ public static class Scenes {
             Level("First Contact", levelDrop, new[] { Formation(fighter, 5, 7, 4) }),
             Level("Heavy Guard", levelDrop, new[] { Formation(gunner, 4, 7, 4), Formation(fighter, 4, 5, 2) }, (bosses[0].gameObject, 0, 6)),
             Level("Twin Stars", levelDrop, new[] { Formation(fighter, 3, 5, 2) }, (bosses[1].gameObject, -5, 6), (bosses[2].gameObject, 5, 6)),
-            Level("Fortress", bigDrop, new[] { Formation(fighter, 3, 3, 1) }, (big1.gameObject, 0, 7)),
+            Level("Fortress", bigDrop, new cLevel.cLevelStart[0], (big1.gameObject, 0, 7)),
             Level("Red Eye", levelDrop, new[] { Formation(gunner, 5, 7, 4) }, (bosses[3].gameObject, 0, 5)),
             Level("Citadel", bigDrop, new cLevel.cLevelStart[0], (big2.gameObject, 0, 7)),
             Level("Black Sun", bigDrop, new[] { Formation(fighter, 3, 4, 2) }, (big3.gameObject, 0, 7)),
@@ -406,7 +406,7 @@ public static class Scenes {
         target.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         GameObject[] previews = new GameObject[10];
         for (eGun g = eGun.Single; g <= eGun.Energy; g++) {
-            previews[(int)g] = Hidden("Preview " + g, gui.ShopPanel.transform);
+            previews[(int)g] = Hidden("Preview " + g, preview.transform);
             Label("Gun", previews[(int)g].transform, g + " gun");
         }
         shopGuns.SingleShoot = previews[0];

@@ -77,9 +77,8 @@ public class cDrop : MonoBehaviour {
         foreach (ItemsToDrop DropItem in Drop)
         {
             range += DropItem.chance;
-            // Comparing with >= lets index 0 pick the first item even if its weight is 0, and
-            // slightly favours earlier items.
-            if (range >= i)
+            // The roll lies in [0, Range), so each item takes exactly its weight's share.
+            if (range > i)
             {
                 return DropItem.Drop;
             }
@@ -96,7 +95,7 @@ public class cDrop : MonoBehaviour {
         foreach (ItemsToDrop DropItem in BossDrop)
         {
             range += DropItem.chance;
-            if (range >= i)
+            if (range > i)
             {
                 return DropItem.Drop;
             }
