@@ -73,11 +73,8 @@ public static class Scenes {
             m.FallSpeedMAX = 4;
             m.rotateSpeed = 90;
         }
-        g.AddComponent<T>();
+        typeof(T).GetField("PickAudio").SetValue(g.AddComponent<T>(), pickAudio);
         g.AddComponent<SpriteRenderer>();
-        if (typeof(T) == typeof(cCoin)) g.GetComponent<cCoin>().PickAudio = pickAudio;
-        if (typeof(T) == typeof(cCrystal)) g.GetComponent<cCrystal>().PickAudio = pickAudio;
-        if (typeof(T) == typeof(cPickup)) g.GetComponent<cPickup>().PickAudio = pickAudio;
         return g;
     }
 

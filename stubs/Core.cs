@@ -209,8 +209,6 @@ namespace UnityEngine
             set => localRot = parent == null ? value.normalized : (parent.rotation.Inverse() * value).normalized;
         }
         public Vector3 up => rotation * Vector3.up;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         /// <summary>Keeps the world position and rotation, as Unity's SetParent does.</summary>
         public void SetParent(Transform newParent)

@@ -46,8 +46,6 @@ namespace UnityEngine
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
         public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            JsonSerializer.Serialize(obj, obj.GetType(), new JsonSerializerOptions(options) { WriteIndented = prettyPrint });
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
     }
 
@@ -134,7 +132,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Force }
 
     /// <summary>Moves its object by its velocity each fixed step; drag slows it as Unity's linear drag does.</summary>
     public class Rigidbody2D : Component
@@ -143,8 +141,7 @@ namespace UnityEngine
         public float mass = 1;
         public float drag;
 
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-            velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force / mass * Time.fixedDeltaTime;
 
         internal void Step()
         {
@@ -165,7 +162,7 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collider2D collider { get; }
+        readonly Collider2D collider;
         internal Collision2D(Behaviour other) { collider = (Collider2D)other; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;

@@ -30,7 +30,7 @@ public class JobTests {
         cLevel l = G.Play;
         var all = l.Enemies.ToList();
         Assert.Equal(2 * G.Level(0).LevelStart.Sum(f => f.Count), all.Count);
-        Assert.All(all, e => Assert.Contains(all, m => m.StayPos == new Vector2(-e.StayPos.x, e.StayPos.y)));
+        Assert.All(all, e => Assert.Contains(all, m => m.StayPos.x == -e.StayPos.x && m.StayPos.y == e.StayPos.y));
         Assert.True(G.Until(() => all.All(e => e.AccualState == cEnemy2.State.Idle), 6));
         float sway = l.inclination;
         Engine.Run(0.5f);
