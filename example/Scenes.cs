@@ -177,7 +177,7 @@ public static class Scenes {
         var drops = new List<cDrop.ItemsToDrop>();
         GameObject coin = DropItem<cCoin>("Coin", sound);
         coin.GetComponent<cCoin>().value = 25;
-        drops.Add(Item(coin, 40));
+        drops.Add(Item(coin, 120));
         var crystals = new List<cDrop.ItemsToDrop>();
         for (CrystalColor c = CrystalColor.Blue; c <= CrystalColor.Silver; c++) {
             GameObject g = DropItem<cCrystal>("Crystal " + c, sound);
@@ -307,7 +307,7 @@ public static class Scenes {
         guns.MAXbulletCount = 10;
         guns.Guns = new cInterfaceGun[] {
             Gun<GunSingleShoot>(ship, eGun.Single, 0.25f, 0, playerBullet),
-            Gun<GunDoubleShoot>(ship, eGun.Double, 0.25f, 100, playerBullet),
+            Gun<GunDoubleShoot>(ship, eGun.Double, 0.25f, 25, playerBullet),
             Gun<GunTripleShoot>(ship, eGun.Triple, 0.3f, 200, playerBullet),
             Gun<GunQuadra>(ship, eGun.Quadra, 0.3f, 300, playerBullet),
             Gun<GunPlasma>(ship, eGun.Plasma, 0.15f, 400, playerBullet),
