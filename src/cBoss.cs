@@ -106,6 +106,10 @@ public class cBoss : cEnemy
 
     protected void ShootTwice()
     {
+        if (player == null)
+        {
+            return;
+        }
         Quaternion Rot = FindRotationToPLayer(player.transform.position);
         Rot.z += Mathf.Deg2Rad * Random.Range(-10.0f, 10.0f);
         Instantiate(BossBullet, new Vector3(transform.position.x + 1.375f, transform.position.y - 2.75f, 0), Rot);
@@ -114,6 +118,10 @@ public class cBoss : cEnemy
 
     protected void ShootFocus()
     {
+        if (player == null)
+        {
+            return;
+        }
         Quaternion Rot = FindRotationToPLayer(player.transform.position);
         Rot.z += Mathf.Deg2Rad * Random.Range(-10.0f, 10.0f);
         // Muzzle offsets scale with the boss, so the shots still leave the sprite's wings when

@@ -64,8 +64,7 @@ public class cLevel : MonoBehaviour {
         }
         if (BossInstance != null) {
             foreach (GameObject var in BossInstance) {
-                // Every boss pays out at the first boss's position.
-                e.drawDrop(BossInstance[0].transform.position);
+                e.drawDrop(var.transform.position);
                 cEnemy s = var.GetComponent<cEnemy>();
                 s.DontDrop();
                 s.DontScore();
@@ -362,11 +361,11 @@ public class cLevel : MonoBehaviour {
                 // Stepping by 2 caps shots at about half the enemy count, and maxOneTimeShoots
                 // caps them further.
                 for (int i = 0; i < Enemies.Count; i += 2) {
-                    if (random < ShootPercent / moreOne++) {
-                        Enemies[Random.Range(0, Enemies.Count)].shoot();
-                    }
                     if (i/2 >= maxOneTimeShoots) {
                         break;
+                    }
+                    if (random < ShootPercent / moreOne++) {
+                        Enemies[Random.Range(0, Enemies.Count)].shoot();
                     }
                 }
             }

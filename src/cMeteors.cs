@@ -122,7 +122,7 @@ public class cMeteors : MonoBehaviour {
         }
     }
 
-    void Drop(float Speed, Vector2 pos) {
+    void Drop(float Speed, Vector3 pos) {
         pos = new Vector3(pos.x, pos.y+5, 4);
         cAsteroid temp = Instantiate(DropItems[Random.Range(0, DropItems.Length)], pos, Quaternion.identity).GetComponent<cAsteroid>();
         temp.speed = Speed;
@@ -134,6 +134,7 @@ public class cMeteors : MonoBehaviour {
     }
 
     public void EndMeteors() {
+        bstartMeteors = false;
         PlayerColiders.SetActive(false);
         GameObject[] DestoryItems = GameObject.FindGameObjectsWithTag("Asteroid");
         foreach (GameObject item in DestoryItems) {

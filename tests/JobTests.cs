@@ -23,7 +23,7 @@ public class JobTests {
 
     [Fact]
     public void J02_WavesSpawnMirroredSettleSwayAttackShootAndReturn() {
-        G.Load();
+        G.Load(seed: 1);
         Engine.Run(2.5f);
         Assert.Empty(G.Play.Enemies);
         Engine.Run(0.7f);
