@@ -54,11 +54,11 @@ public class cBullet : MonoBehaviour
         }
         else if(owner_ == Owner.enemy && other.tag == "Player"){
             // Hits on a dead player are ignored so the bullet keeps flying and live is not spent.
-            if (MonoBehaviourSingleton<cPlayer>.instance.dead)
+            if (cPlayer.instance.dead)
             {
                 return;
             }
-            MonoBehaviourSingleton<cPlayer>.instance.hit(DMG);
+            cPlayer.instance.hit(DMG);
             live--;
             if (live == 0)
             {

@@ -17,7 +17,7 @@ public class cCoin : MonoBehaviour
         if (other.tag == "Player")
         {
             // A dead player cannot collect coins; the coin stays in place.
-            if (MonoBehaviourSingleton<cPlayer>.instance.dead)
+            if (cPlayer.instance.dead)
             {
                 return;
             }

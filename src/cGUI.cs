@@ -127,7 +127,7 @@ public class cGUI : MonoBehaviourSingleton<cGUI> {
 
     private void EndMeteorstromStats() {
         MeteorstromPanel.SetActive(false);
-        MonoBehaviourSingleton<cLevelsController>.instance.EndMeteorstrom();
+        cLevelsController.instance.EndMeteorstrom();
     }
 
     /// <summary>

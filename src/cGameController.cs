@@ -51,10 +51,10 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
         x5 = false;
         x2 = false;
 
-        MonoBehaviourSingleton<cGUI>.instance.UpdateScoreText(Score);
-        MonoBehaviourSingleton<cGUI>.instance.ShowLives(Lives);
-        MonoBehaviourSingleton<cGUI>.instance.UpdateMoneyText(Money);
-        MonoBehaviourSingleton<cGUI>.instance.setSpeedValue((int) MonoBehaviourSingleton<cPlayer>.instance.speed);
+        cGUI.instance.UpdateScoreText(Score);
+        cGUI.instance.ShowLives(Lives);
+        cGUI.instance.UpdateMoneyText(Money);
+        cGUI.instance.setSpeedValue((int) cPlayer.instance.speed);
 	
 		stats = new GameSave.statisticsV2();
 	}
@@ -62,34 +62,34 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
 	private static int currentScoreIndex = 0;
 
 	public static void sPerfect(){
-		AddScore(MonoBehaviourSingleton<cGameController>.instance.PerfectScore);
+		AddScore(instance.PerfectScore);
 		ShowText("*** Perfect ***");
 		StatisticPerfectCountAdd();
 	}
 
 	public static void StatisticDeathsAdd(){
-		MonoBehaviourSingleton<cGameController>.instance.stats.Deaths ++;
+		instance.stats.Deaths ++;
 	}
 	public static void StatisticKilledEnemiesAdd(){
-		MonoBehaviourSingleton<cGameController>.instance.stats.KilledEnemies ++;
+		instance.stats.KilledEnemies ++;
 	}
 	public static void StatisticKilledBossAdd(){
-		MonoBehaviourSingleton<cGameController>.instance.stats.KilledBoss ++;
+		instance.stats.KilledBoss ++;
 	}
 	public static void StatisticCompleteLevelsAdd(){
-		MonoBehaviourSingleton<cGameController>.instance.stats.CompleteLevels ++;
+		instance.stats.CompleteLevels ++;
 	}
 	public static void StatisticKilledBigBossAdd(){
-		MonoBehaviourSingleton<cGameController>.instance.stats.KilledBigBoss++;
+		instance.stats.KilledBigBoss++;
 	}
 	public static void StatisticExtraBulletsAdd(){
-		MonoBehaviourSingleton<cGameController>.instance.stats.ExtraBullets ++;
+		instance.stats.ExtraBullets ++;
 	}
 	public static void StatisticExtraSpeedsAdd(){
-		MonoBehaviourSingleton<cGameController>.instance.stats.ExtraSpeeds ++;
+		instance.stats.ExtraSpeeds ++;
 	}
 	public static void StatisticHighestLevel(int i){
-		MonoBehaviourSingleton<cGameController>.instance.stats.HighestLevel = i;
+		instance.stats.HighestLevel = i;
 	}
 	/// <summary>
 	/// Keeps running means without storing every sample: old mean times old count plus the new
@@ -98,34 +98,34 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
 	/// </summary>
 	public static void StatisticMeteorstormsAdd(float speed, float distance){
 
-		int newMeteorstormsCount = MonoBehaviourSingleton<cGameController>.instance.stats.Meteorstorms + 1;
+		int newMeteorstormsCount = instance.stats.Meteorstorms + 1;
 
 		// Sums are taken in double and read the old count before it is updated below; updating
 		// Meteorstorms first would weight the old mean by the wrong count.
-		double newMeteorstormsSpeedAverage = speed + MonoBehaviourSingleton<cGameController>.instance.stats.MeteorstormsSpeedAverage * MonoBehaviourSingleton<cGameController>.instance.stats.Meteorstorms;
-		double newMeteorstormsDistanceAverage = distance + MonoBehaviourSingleton<cGameController>.instance.stats.MeteorstormsDistanceAverage * MonoBehaviourSingleton<cGameController>.instance.stats.Meteorstorms;
+		double newMeteorstormsSpeedAverage = speed + instance.stats.MeteorstormsSpeedAverage * instance.stats.Meteorstorms;
+		double newMeteorstormsDistanceAverage = distance + instance.stats.MeteorstormsDistanceAverage * instance.stats.Meteorstorms;
 
 
-		MonoBehaviourSingleton<cGameController>.instance.stats.Meteorstorms = newMeteorstormsCount;
-		MonoBehaviourSingleton<cGameController>.instance.stats.MeteorstormsSpeedAverage = (float) (newMeteorstormsSpeedAverage / newMeteorstormsCount);
-		MonoBehaviourSingleton<cGameController>.instance.stats.MeteorstormsDistanceAverage = (float) (newMeteorstormsDistanceAverage / newMeteorstormsCount);
+		instance.stats.Meteorstorms = newMeteorstormsCount;
+		instance.stats.MeteorstormsSpeedAverage = (float) (newMeteorstormsSpeedAverage / newMeteorstormsCount);
+		instance.stats.MeteorstormsDistanceAverage = (float) (newMeteorstormsDistanceAverage / newMeteorstormsCount);
 
 	}
 	public static void StatisticPerfectCountAdd(){
-		MonoBehaviourSingleton<cGameController>.instance.stats.PerfectCount ++;
+		instance.stats.PerfectCount ++;
 
 	}
 	public static void MeteorStrom(){
-		MonoBehaviourSingleton<cLevelsController>.instance.Meteorstrom();
+		cLevelsController.instance.Meteorstrom();
 	}
 
     public static void ShowText(string s)
     {
-		MonoBehaviourSingleton<cGUI>.instance.ShowText(s, MonoBehaviourSingleton<cGameController>.instance.DropItemTextTime);
+		cGUI.instance.ShowText(s, instance.DropItemTextTime);
     }
     public static void ShowGameOver()
     {
-        MonoBehaviourSingleton<cGUI>.instance.ShowGameOver();
+        cGUI.instance.ShowGameOver();
     }
     /// <summary>
     /// Cancelling the pending reset first means a new pickup restarts the full timer instead of
@@ -139,8 +139,8 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
         }
         // x2 and x5 are kept mutually exclusive; taking x2 during x5 drops to x2 for the new
         // duration.
-        MonoBehaviourSingleton<cGameController>.instance.x2 = true;
-        MonoBehaviourSingleton<cGameController>.instance.x5 = false;
+        instance.x2 = true;
+        instance.x5 = false;
         cGUI.instance.x2.SetActive(true);
         cGUI.instance.x5.SetActive(false);
         this.Invoke("ScorebonusCancel", time);
@@ -152,8 +152,8 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
         {
             this.CancelInvoke("ScorebonusCancel");
         }
-        MonoBehaviourSingleton<cGameController>.instance.x2 = false;
-        MonoBehaviourSingleton<cGameController>.instance.x5 = true;
+        instance.x2 = false;
+        instance.x5 = true;
         cGUI.instance.x2.SetActive(false);
         cGUI.instance.x5.SetActive(true);
         this.Invoke("ScorebonusCancel", time);
@@ -163,8 +163,8 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     /// Called by Invoke after the bonus time; clears both multipliers and their HUD markers.
     /// </summary>
     private void ScorebonusCancel() {
-        MonoBehaviourSingleton<cGameController>.instance.x2 = false;
-        MonoBehaviourSingleton<cGameController>.instance.x5 = false;
+        instance.x2 = false;
+        instance.x5 = false;
         cGUI.instance.x2.SetActive(false);
         cGUI.instance.x5.SetActive(false);
         
@@ -175,22 +175,22 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     /// </summary>
     public static void MoneyDouble()
     {
-        MonoBehaviourSingleton<cGameController>.instance.Money *= 2;
-        if (MonoBehaviourSingleton<cGameController>.instance.Money >= MonoBehaviourSingleton<cGameController>.instance.MaxMoney)
+        instance.Money *= 2;
+        if (instance.Money >= instance.MaxMoney)
         {
-            MonoBehaviourSingleton<cGameController>.instance.Money = MonoBehaviourSingleton<cGameController>.instance.MaxMoney;
+            instance.Money = instance.MaxMoney;
         }
-        MonoBehaviourSingleton<cGUI>.instance.UpdateMoneyText(MonoBehaviourSingleton<cGameController>.instance.Money);
+        cGUI.instance.UpdateMoneyText(instance.Money);
         ShowText("Money Double");
     }
     public static void MoneyBomb()
     {
-        MonoBehaviourSingleton<cLevelsController>.instance.AccualPlayLevel.moneyBomb(MonoBehaviourSingleton<cGameController>.instance.MoneyBombDrop);
+        cLevelsController.instance.AccualPlayLevel.moneyBomb(instance.MoneyBombDrop);
         ShowText("Money Bomb");
     }
     public static void AddCrystal(CrystalColor colr)
     {
-		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(colr, true);
+		cGUI.instance.ActiveCrystal(colr, true);
         ShowText("Rank Maker");
     }
     
@@ -200,41 +200,41 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     /// </summary>
     public static void CrystalColection()
     {
-        if (MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Blue) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Green) && 
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Orange) && 
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Purple) && 
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Red) && 
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Yellow)) {
-			if (MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Silver))
+        if (cGUI.instance.IsCrystalActive(CrystalColor.Blue) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Green) && 
+            cGUI.instance.IsCrystalActive(CrystalColor.Orange) && 
+            cGUI.instance.IsCrystalActive(CrystalColor.Purple) && 
+            cGUI.instance.IsCrystalActive(CrystalColor.Red) && 
+            cGUI.instance.IsCrystalActive(CrystalColor.Yellow)) {
+			if (cGUI.instance.IsCrystalActive(CrystalColor.Silver))
 			{
-				AddScore(MonoBehaviourSingleton<cGameController>.instance.Crystals7);
-				ShowText("Extra Score " + MonoBehaviourSingleton<cGameController>.instance.Crystals7);
+				AddScore(instance.Crystals7);
+				ShowText("Extra Score " + instance.Crystals7);
 			}
 			else
 			{
-				AddScore(MonoBehaviourSingleton<cGameController>.instance.Crystals6);
-				ShowText("Extra Score " + MonoBehaviourSingleton<cGameController>.instance.Crystals6);
+				AddScore(instance.Crystals6);
+				ShowText("Extra Score " + instance.Crystals6);
 			}
 
-			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Blue,false);
-			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Green,false);
-			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Orange,false);
-			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Purple,false);
-			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Red,false);
-			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Yellow,false);
-			MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Silver,false);
+			cGUI.instance.ActiveCrystal(CrystalColor.Blue,false);
+			cGUI.instance.ActiveCrystal(CrystalColor.Green,false);
+			cGUI.instance.ActiveCrystal(CrystalColor.Orange,false);
+			cGUI.instance.ActiveCrystal(CrystalColor.Purple,false);
+			cGUI.instance.ActiveCrystal(CrystalColor.Red,false);
+			cGUI.instance.ActiveCrystal(CrystalColor.Yellow,false);
+			cGUI.instance.ActiveCrystal(CrystalColor.Silver,false);
 		}
 	}
 
     public static bool HaveCrystals6()
     {
-        if (MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Blue) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Green) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Orange) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Purple) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Red) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Yellow))
+        if (cGUI.instance.IsCrystalActive(CrystalColor.Blue) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Green) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Orange) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Purple) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Red) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Yellow))
         {
             return true;
 		}
@@ -242,13 +242,13 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     }
     public static bool HaveCrystals7()
     {
-        if (MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Blue) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Green) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Orange) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Purple) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Red) &&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Yellow)&&
-            MonoBehaviourSingleton<cGUI>.instance.IsCrystalActive(CrystalColor.Silver))
+        if (cGUI.instance.IsCrystalActive(CrystalColor.Blue) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Green) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Orange) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Purple) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Red) &&
+            cGUI.instance.IsCrystalActive(CrystalColor.Yellow)&&
+            cGUI.instance.IsCrystalActive(CrystalColor.Silver))
         {
             return true;
         }
@@ -257,13 +257,13 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
 
     public static void RemoveCrystals()
     {
-		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Blue, false);
-		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Green, false);
-		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Orange, false);
-		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Purple, false);
-		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Red, false);
-		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Yellow, false);
-		MonoBehaviourSingleton<cGUI>.instance.ActiveCrystal(CrystalColor.Silver, false);
+		cGUI.instance.ActiveCrystal(CrystalColor.Blue, false);
+		cGUI.instance.ActiveCrystal(CrystalColor.Green, false);
+		cGUI.instance.ActiveCrystal(CrystalColor.Orange, false);
+		cGUI.instance.ActiveCrystal(CrystalColor.Purple, false);
+		cGUI.instance.ActiveCrystal(CrystalColor.Red, false);
+		cGUI.instance.ActiveCrystal(CrystalColor.Yellow, false);
+		cGUI.instance.ActiveCrystal(CrystalColor.Silver, false);
 	}
 
 
@@ -273,14 +273,14 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     /// </summary>
     public static void AddBullet()
     {
-        MonoBehaviourSingleton<cGameController>.instance.Bullets++;
+        instance.Bullets++;
         StatisticExtraBulletsAdd();
-        MonoBehaviourSingleton<cPlayer>.instance.gun.AddMAXbulletCount(5);
-        if (MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount > MonoBehaviourSingleton<cGameController>.instance.MaxBullets) {
-            MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount = MonoBehaviourSingleton<cGameController>.instance.MaxBullets;
+        cPlayer.instance.gun.AddMAXbulletCount(5);
+        if (cPlayer.instance.gun.MAXbulletCount > instance.MaxBullets) {
+            cPlayer.instance.gun.MAXbulletCount = instance.MaxBullets;
             // Adding 0 after setting MAXbulletCount directly appears to let the gun refresh from
             // the clamped value.
-            MonoBehaviourSingleton<cPlayer>.instance.gun.AddMAXbulletCount(0);
+            cPlayer.instance.gun.AddMAXbulletCount(0);
         }
 		ShowText("Extra Bullet");
 
@@ -290,14 +290,14 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     /// </summary>
     public static void AddSpeed()
     {
-        MonoBehaviourSingleton<cGameController>.instance.Speed ++;
+        instance.Speed ++;
         StatisticExtraSpeedsAdd();
-        MonoBehaviourSingleton<cPlayer>.instance.speed += 3;
-        if (MonoBehaviourSingleton<cPlayer>.instance.speed > MonoBehaviourSingleton<cGameController>.instance.MaxSpeed)
+        cPlayer.instance.speed += 3;
+        if (cPlayer.instance.speed > instance.MaxSpeed)
         {
-            MonoBehaviourSingleton<cPlayer>.instance.speed = MonoBehaviourSingleton<cGameController>.instance.MaxSpeed;
+            cPlayer.instance.speed = instance.MaxSpeed;
         }
-        MonoBehaviourSingleton<cGUI>.instance.setSpeedValue((int)MonoBehaviourSingleton<cPlayer>.instance.speed);
+        cGUI.instance.setSpeedValue((int)cPlayer.instance.speed);
 		ShowText("Extra Speed");
 		}
 
@@ -306,13 +306,13 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     /// </summary>
     public static void LessSpeed()
     {
-        MonoBehaviourSingleton<cGameController>.instance.LessSpeeds++;
-        MonoBehaviourSingleton<cPlayer>.instance.speed -= 6;
-        if (MonoBehaviourSingleton<cPlayer>.instance.speed < MonoBehaviourSingleton<cGameController>.instance.MinSpeed)
+        instance.LessSpeeds++;
+        cPlayer.instance.speed -= 6;
+        if (cPlayer.instance.speed < instance.MinSpeed)
         {
-            MonoBehaviourSingleton<cPlayer>.instance.speed = MonoBehaviourSingleton<cGameController>.instance.MinSpeed;
+            cPlayer.instance.speed = instance.MinSpeed;
         }
-        MonoBehaviourSingleton<cGUI>.instance.setSpeedValue((int)MonoBehaviourSingleton<cPlayer>.instance.speed);
+        cGUI.instance.setSpeedValue((int)cPlayer.instance.speed);
     }
     /// <summary>
     /// The multiplier is applied here, so every score source, including perfects, crystal bonuses
@@ -321,26 +321,26 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     /// </summary>
     public static void AddScore(int score)
     {
-        if (MonoBehaviourSingleton<cGameController>.instance.x5)
+        if (instance.x5)
         {
             score *= 5;
         }
-        else if(MonoBehaviourSingleton<cGameController>.instance.x2)
+        else if(instance.x2)
         {
             score *= 2;
         }
         // ScoreList is a ring of 100 slots; once the index passes the end it wraps to 0 and later
         // scores add onto the old slot values instead of replacing them.
-        if (currentScoreIndex >= MonoBehaviourSingleton<cGameController>.instance.ScoreList.Length)
+        if (currentScoreIndex >= instance.ScoreList.Length)
         {
             currentScoreIndex = 0;
         }
 
         // The index is static, so it is shared across scene reloads while ScoreList is recreated
         // in Start.
-        MonoBehaviourSingleton<cGameController>.instance.ScoreList[currentScoreIndex++] += score;
-        MonoBehaviourSingleton<cGameController>.instance.Score += score;
-        MonoBehaviourSingleton<cGUI>.instance.UpdateScoreText(MonoBehaviourSingleton<cGameController>.instance.Score);
+        instance.ScoreList[currentScoreIndex++] += score;
+        instance.Score += score;
+        cGUI.instance.UpdateScoreText(instance.Score);
 	}
 
 	/// <summary>
@@ -349,13 +349,13 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
 	/// </summary>
 	public static void AddLive(int i)
 	{
-	    if (MonoBehaviourSingleton<cGameController>.instance.Lives < 3) {
-	        MonoBehaviourSingleton<cGameController>.instance.Lives += i;
+	    if (instance.Lives < 3) {
+	        instance.Lives += i;
 	    }
 	    else {
-	        AddScore(MonoBehaviourSingleton<cGameController>.instance.MaxLivesScore);
+	        AddScore(instance.MaxLivesScore);
 	    }
-        MonoBehaviourSingleton<cGUI>.instance.ShowLives(MonoBehaviourSingleton<cGameController>.instance.Lives);
+        cGUI.instance.ShowLives(instance.Lives);
 		ShowText("Extra Live");
 	}
 
@@ -364,29 +364,29 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     /// </summary>
     public static void LessLive(int i)
     {
-        if (MonoBehaviourSingleton<cGameController>.instance.Lives > 0) {
-            MonoBehaviourSingleton<cGameController>.instance.Lives -= i;
+        if (instance.Lives > 0) {
+            instance.Lives -= i;
         }
-        MonoBehaviourSingleton<cGUI>.instance.ShowLives(MonoBehaviourSingleton<cGameController>.instance.Lives);
+        cGUI.instance.ShowLives(instance.Lives);
     }
 
     public static void AddMoney(int i)
     {
         // Sums at or over MaxMoney are clamped to MaxMoney.
-        if (MonoBehaviourSingleton<cGameController>.instance.Money + i >= MonoBehaviourSingleton<cGameController>.instance.MaxMoney)
+        if (instance.Money + i >= instance.MaxMoney)
         {
-            MonoBehaviourSingleton<cGameController>.instance.Money = MonoBehaviourSingleton<cGameController>.instance.MaxMoney;
+            instance.Money = instance.MaxMoney;
         }
         else
         {
-            MonoBehaviourSingleton<cGameController>.instance.Money += i;
+            instance.Money += i;
         }
-        MonoBehaviourSingleton<cGUI>.instance.UpdateMoneyText(MonoBehaviourSingleton<cGameController>.instance.Money);
+        cGUI.instance.UpdateMoneyText(instance.Money);
 		ShowText("Money");
 	}
 	public static void AddShield(int i)
 	{
-        MonoBehaviourSingleton<cPlayer>.instance.ActiveShield(i);
+        cPlayer.instance.ActiveShield(i);
 		ShowText("Shield");
 	}
 	/// <summary>
@@ -408,12 +408,12 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
         cGUI.instance.closeShop(HaveCrystals6());
         if (HaveCrystals7())
         {
-            cGUI.instance.ShowRankUP(cGUI.instance.RankScript.GetNextRank(), MonoBehaviourSingleton<cGameController>.instance.Crystals7);
+            cGUI.instance.ShowRankUP(cGUI.instance.RankScript.GetNextRank(), instance.Crystals7);
         }
         else if (HaveCrystals6()) {
-            cGUI.instance.ShowRankUP(cGUI.instance.RankScript.GetNextRank(), MonoBehaviourSingleton<cGameController>.instance.Crystals6);
+            cGUI.instance.ShowRankUP(cGUI.instance.RankScript.GetNextRank(), instance.Crystals6);
         } else {
-            MonoBehaviourSingleton<cLevelsController>.instance.InstanceLevelTime(MonoBehaviourSingleton<cGameController>.instance.ShopCloseLoadLevelTime);
+            cLevelsController.instance.InstanceLevelTime(instance.ShopCloseLoadLevelTime);
         }
     }
     /// <summary>
@@ -425,11 +425,11 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
         cGUI.instance.RankScript.RankUp();
         if (HaveCrystals7())
         {
-            AddScore(MonoBehaviourSingleton<cGameController>.instance.Crystals7);
+            AddScore(instance.Crystals7);
         }
         else
         {
-            AddScore(MonoBehaviourSingleton<cGameController>.instance.Crystals6);
+            AddScore(instance.Crystals6);
         }
 
       
@@ -437,20 +437,20 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     }
     public static void RankUPClose()
     {
-        MonoBehaviourSingleton<cLevelsController>.instance.InstanceLevelTime(MonoBehaviourSingleton<cGameController>.instance.RankUpTime);
+        cLevelsController.instance.InstanceLevelTime(instance.RankUpTime);
     }
 	public static void StartLevel(int count,string name)
 	{
-		MonoBehaviourSingleton<cGUI>.instance.PlayLevelNameAnim(count, name);
+		cGUI.instance.PlayLevelNameAnim(count, name);
 
 	}
 	public static void PlayMeteorstromAnim(string name)
 	{
-		MonoBehaviourSingleton<cGUI>.instance.PlayMeteorstromAnim(name);
+		cGUI.instance.PlayMeteorstromAnim(name);
 	}
 	public static void CanShot(bool amount)
 	{
-		MonoBehaviourSingleton<cPlayer>.instance.CanShot = amount;
+		cPlayer.instance.CanShot = amount;
 	}
 
     /// <summary>
@@ -460,57 +460,57 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     public static void RedSkull()
     {
         {
-            MonoBehaviourSingleton<cPlayer>.instance.gun.nerfGUN();
+            cPlayer.instance.gun.nerfGUN();
             ShowText("Sucker");
-            if (MonoBehaviourSingleton<cGameController>.instance.SkullCount == 0)
+            if (instance.SkullCount == 0)
             {
-                MonoBehaviourSingleton<cGameController>.instance.SkullCount += 1;
+                instance.SkullCount += 1;
             }
             else
             {
-                MonoBehaviourSingleton<cGameController>.instance.SkullCount = 0;
+                instance.SkullCount = 0;
             }
             // Compensation is paid only when speed is already exactly at MinSpeed before this
             // slowdown, so the hit that reaches the floor pays nothing.
-            if (MonoBehaviourSingleton<cPlayer>.instance.speed == MonoBehaviourSingleton<cGameController>.instance.MinSpeed)
+            if (cPlayer.instance.speed == instance.MinSpeed)
             {
-                AddScore(MonoBehaviourSingleton<cGameController>.instance.ScoreWhenSkullCantNerf);
+                AddScore(instance.ScoreWhenSkullCantNerf);
             }
-            MonoBehaviourSingleton<cGameController>.instance.LessSpeeds++;
-            MonoBehaviourSingleton<cPlayer>.instance.speed -= 6;
-            if (MonoBehaviourSingleton<cPlayer>.instance.speed < MonoBehaviourSingleton<cGameController>.instance.MinSpeed)
+            instance.LessSpeeds++;
+            cPlayer.instance.speed -= 6;
+            if (cPlayer.instance.speed < instance.MinSpeed)
             {
-                MonoBehaviourSingleton<cPlayer>.instance.speed = MonoBehaviourSingleton<cGameController>.instance.MinSpeed;
+                cPlayer.instance.speed = instance.MinSpeed;
             }
-            MonoBehaviourSingleton<cGUI>.instance.setSpeedValue((int)MonoBehaviourSingleton<cPlayer>.instance.speed);
+            cGUI.instance.setSpeedValue((int)cPlayer.instance.speed);
         }
     }
 
     public static void GreenSkull()
     {
         {
-            MonoBehaviourSingleton<cPlayer>.instance.gun.nerfGUN();
+            cPlayer.instance.gun.nerfGUN();
             ShowText("Sucker");
             // Green advances the combo only straight after Red; any other state resets it.
-            if (MonoBehaviourSingleton<cGameController>.instance.SkullCount == 1)
+            if (instance.SkullCount == 1)
             {
-                MonoBehaviourSingleton<cGameController>.instance.SkullCount += 1;
+                instance.SkullCount += 1;
             }
             else
             {
-                MonoBehaviourSingleton<cGameController>.instance.SkullCount = 0;
+                instance.SkullCount = 0;
             }
-            if (MonoBehaviourSingleton<cPlayer>.instance.speed == MonoBehaviourSingleton<cGameController>.instance.MinSpeed)
+            if (cPlayer.instance.speed == instance.MinSpeed)
             {
-                AddScore(MonoBehaviourSingleton<cGameController>.instance.ScoreWhenSkullCantNerf);
+                AddScore(instance.ScoreWhenSkullCantNerf);
             }
-            MonoBehaviourSingleton<cGameController>.instance.LessSpeeds++;
-            MonoBehaviourSingleton<cPlayer>.instance.speed -= 6;
-            if (MonoBehaviourSingleton<cPlayer>.instance.speed < MonoBehaviourSingleton<cGameController>.instance.MinSpeed)
+            instance.LessSpeeds++;
+            cPlayer.instance.speed -= 6;
+            if (cPlayer.instance.speed < instance.MinSpeed)
             {
-                MonoBehaviourSingleton<cPlayer>.instance.speed = MonoBehaviourSingleton<cGameController>.instance.MinSpeed;
+                cPlayer.instance.speed = instance.MinSpeed;
             }
-            MonoBehaviourSingleton<cGUI>.instance.setSpeedValue((int)MonoBehaviourSingleton<cPlayer>.instance.speed);
+            cGUI.instance.setSpeedValue((int)cPlayer.instance.speed);
         }
     }
 
@@ -521,31 +521,31 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
     public static void BlueSkull()
     {
 
-        if (MonoBehaviourSingleton<cGameController>.instance.SkullCount == 2)
+        if (instance.SkullCount == 2)
         {
             ShowText("Skull Bonus Red-Green-Blue");
-            MonoBehaviourSingleton<cPlayer>.instance.gun.SetGun(A.eGun.Energy);
-            MonoBehaviourSingleton<cGameController>.instance.SkullCount = 0;
+            cPlayer.instance.gun.SetGun(A.eGun.Energy);
+            instance.SkullCount = 0;
         }
         else
         {
-            MonoBehaviourSingleton<cGameController>.instance.SkullCount = 0;
-            MonoBehaviourSingleton<cPlayer>.instance.gun.nerfGUN();
+            instance.SkullCount = 0;
+            cPlayer.instance.gun.nerfGUN();
             ShowText("Sucker");
         }
         // Checked before the cut, so compensation is paid only when the cap was already at
         // MinBullets.
-        if (MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount == MonoBehaviourSingleton<cGameController>.instance.MinBullets)
+        if (cPlayer.instance.gun.MAXbulletCount == instance.MinBullets)
         {
-            AddScore(MonoBehaviourSingleton<cGameController>.instance.ScoreWhenSkullCantNerf);
+            AddScore(instance.ScoreWhenSkullCantNerf);
         }
         // Bullets is decremented even when the cap is already at the floor.
-        MonoBehaviourSingleton<cGameController>.instance.Bullets--;
-        MonoBehaviourSingleton<cPlayer>.instance.gun.AddMAXbulletCount(-5);
-        if (MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount < MonoBehaviourSingleton<cGameController>.instance.MinBullets)
+        instance.Bullets--;
+        cPlayer.instance.gun.AddMAXbulletCount(-5);
+        if (cPlayer.instance.gun.MAXbulletCount < instance.MinBullets)
         {
-            MonoBehaviourSingleton<cPlayer>.instance.gun.MAXbulletCount = MonoBehaviourSingleton<cGameController>.instance.MinBullets;
-            MonoBehaviourSingleton<cPlayer>.instance.gun.AddMAXbulletCount(0);
+            cPlayer.instance.gun.MAXbulletCount = instance.MinBullets;
+            cPlayer.instance.gun.AddMAXbulletCount(0);
         }
     }
 }

@@ -393,9 +393,9 @@ public class cLevel : MonoBehaviour {
     /// except while a meteor storm is running.
     /// </summary>
     private void OnDestroy() {
-        if (!loaded && MonoBehaviourSingleton<cLevelsController>.instance != null && MonoBehaviourSingleton<cLevelsController>.instance.AccualPlayMeteors == null) {
+        if (!loaded && cLevelsController.instance != null && cLevelsController.instance.AccualPlayMeteors == null) {
             loaded = true;
-            MonoBehaviourSingleton<cLevelsController>.instance.respLevelTime(Delay);
+            cLevelsController.instance.respLevelTime(Delay);
         }
     }
 }

@@ -115,7 +115,7 @@ public class cLevelsController : MonoBehaviourSingleton<cLevelsController> {
             return false;
         }
        // AccualLevel already points at the level about to spawn, since InstanceLevel advances it.
-       return MonoBehaviourSingleton<cLevelsController>.instance.ListOfLevels[AccualLevel].GetComponent<cLevel>().ShowShopAtStart;
+       return instance.ListOfLevels[AccualLevel].GetComponent<cLevel>().ShowShopAtStart;
     }
 
     /// <summary>

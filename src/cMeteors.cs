@@ -49,15 +49,15 @@ public class cMeteors : MonoBehaviour {
     private int SpeedCounts;
 
     void Start() {
-        PlayerColiders = MonoBehaviourSingleton<cPlayer>.instance.MeteorColider;
+        PlayerColiders = cPlayer.instance.MeteorColider;
         PlayerColiders.SetActive(true);
         bstartMeteors = false;
         cGameController.PlayMeteorstromAnim(string.Empty);
         Invoke("startMeteors", 1);
         PlayerSpeed = 1;
-        SpeedSlider = MonoBehaviourSingleton<cGUI>.instance.MeteorSpeedSlider.GetComponent<Slider>();
-        ValueSlider = MonoBehaviourSingleton<cGUI>.instance.MeteorValueSlider.GetComponent<Slider>();
-        MonoBehaviourSingleton<cGUI>.instance.ShowMetoerSliders();
+        SpeedSlider = cGUI.instance.MeteorSpeedSlider.GetComponent<Slider>();
+        ValueSlider = cGUI.instance.MeteorValueSlider.GetComponent<Slider>();
+        cGUI.instance.ShowMetoerSliders();
         SpeedSlider.maxValue = PlayerSpeedMax-1;
         SpeedSlider.value = 0;
         ValueSlider.maxValue = MeteorstromDistance;
@@ -145,12 +145,12 @@ public class cMeteors : MonoBehaviour {
             Destroy(item);
         }
         cGameController.CanShot(true);
-        MonoBehaviourSingleton<cGUI>.instance.HideMeteorSliders();
+        cGUI.instance.HideMeteorSliders();
         // Average speed above the base 1 as a percent of the range. Example: average 2 with max 3
         // gives 50. Ending before any spawn divides by zero.
         float SpeedPercent = (SpeedSum - SpeedCounts) / SpeedCounts;
         SpeedPercent = SpeedPercent * 100 / (PlayerSpeedMax - 1);
-        MonoBehaviourSingleton<cGUI>.instance.MeteorstromStats((int)SpeedPercent,(int)((ValueSlider.value * 100)/MeteorstromDistance));
+        cGUI.instance.MeteorstromStats((int)SpeedPercent,(int)((ValueSlider.value * 100)/MeteorstromDistance));
         Destroy(gameObject);
     }
 }

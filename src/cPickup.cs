@@ -20,7 +20,7 @@ public class cPickup : MonoBehaviour
         if (other.tag == "Player")
         {
             // Like coins, pickups wait while the player is dead.
-            if (MonoBehaviourSingleton<cPlayer>.instance.dead)
+            if (cPlayer.instance.dead)
             {
                 return;
             }

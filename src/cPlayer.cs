@@ -60,7 +60,7 @@ public class cPlayer : MonoBehaviourSingleton<cPlayer> {
             Instantiate(Explosion, this.transform.position, Quaternion.identity);
             ShowPlayer(false);
             Shield.Stop();
-            if (MonoBehaviourSingleton<cGameController>.instance.Lives > 0) {
+            if (cGameController.instance.Lives > 0) {
                 Invoke("respawn",4);
             } else {
                 Invoke("SaveScore",4);

@@ -12,7 +12,7 @@ public class cPlayerMeteorColider : MonoBehaviour {
     /// </summary>
     void OnTriggerEnter(Collider other) {
         if (other.tag == "Asteroid") {
-            MonoBehaviourSingleton<cLevelsController>.instance.AccualPlayMeteors.EndMeteors();
+            cLevelsController.instance.AccualPlayMeteors.EndMeteors();
             Instantiate(Sound);
         }
     }
