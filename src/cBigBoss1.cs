@@ -62,9 +62,9 @@ public class cBigBoss1 : cEnemy {
     void Rockets()
     {
         Quaternion direction = lookForward(player.transform.position);
-		// Adds a value directly to the quaternion's z component. 0.017453292 is one degree in
-		// radians, so this is an approximate jitter of about ±10 degrees, not an exact rotation.
-		direction.z += 0.017453292f*Random.Range(-10f, 10f);
+		// Adds a value directly to the quaternion's z component, so this is an approximate jitter of
+		// about ±10 degrees, not an exact rotation.
+		direction.z += Mathf.Deg2Rad*Random.Range(-10f, 10f);
         // Both rockets share the same aim direction.
         Instantiate(BossBullet, shootPos1.position, direction);
         Instantiate(BossBullet, shootPos2.position, direction);
@@ -75,7 +75,7 @@ public class cBigBoss1 : cEnemy {
         HP -= damage;
         // The bar can show a value below zero; the Slider clamps it to its minimum.
         HpSlider.value = HP;
-        Instantiate(HitParticle, (Vector3)pos, Quaternion.identity);
+        Instantiate(HitParticle, pos, Quaternion.identity);
     }
 
     Quaternion lookForward(Vector2 pos)

@@ -56,7 +56,7 @@ public class cBigBoss2 : cEnemy {
 
         HP -= damage;
         HpSlider.value = HP;
-        Instantiate(HitParticle, (Vector3)pos, Quaternion.identity);
+        Instantiate(HitParticle, pos, Quaternion.identity);
     }
 
     Quaternion lookForward(Vector2 pos)

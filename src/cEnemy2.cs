@@ -165,12 +165,12 @@ public class cEnemy2 : cEnemy
                         {
                             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, 0, 180), 2 * Time.deltaTime);
                         }
-                        transform.position += (Vector3)Vector2.down * FlySpeed / 2.2f * Time.deltaTime;
+                        transform.position += Vector3.down * FlySpeed / 2.2f * Time.deltaTime;
                         float trans = FlySpeed * Time.deltaTime / 2;
                         // Zig-zags three units each way while falling at under half FlySpeed.
                         if (ClassicAttack >= 0)
                         {
-                            transform.position += (Vector3)Vector2.right * trans;
+                            transform.position += Vector3.right * trans;
                             ClassicAttack += trans;
                             if (ClassicAttack > 3)
                             {
@@ -179,7 +179,7 @@ public class cEnemy2 : cEnemy
                         }
                         else
                         {
-                            transform.position += (Vector3)Vector2.left * trans;
+                            transform.position += Vector3.left * trans;
                             ClassicAttack -= trans;
                             if (ClassicAttack < -3)
                             {
@@ -194,7 +194,7 @@ public class cEnemy2 : cEnemy
                         {
                             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, 0, 180), 2 * Time.deltaTime);
                         }
-                        transform.position += (Vector3)Vector2.down * FlySpeed * Time.deltaTime;
+                        transform.position += Vector3.down * FlySpeed * Time.deltaTime;
                     }
                     break;
             }

@@ -37,7 +37,7 @@ public class cMover : MonoBehaviour {
 
     void FixedUpdate () {
 		transform.position += Vector3.down * Speed * Time.fixedDeltaTime;
-        transform.Rotate(new Vector3(0, 1, 0), rotateSpeed* Time.fixedDeltaTime);
+        transform.Rotate(Vector3.up, rotateSpeed* Time.fixedDeltaTime);
         if (fastDrop) {
             Speed = Mathf.Lerp(Speed, FallSpeedMAX + 3, 0.03f);
         }
