@@ -133,11 +133,11 @@ public class cBoss : cEnemy
     protected Quaternion FindRotationToPLayer(Vector2 target)
     {
         var dir = (target - (Vector2)transform.position).normalized;
-        float sign = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
         Quaternion rotation = new Quaternion();
         // Atan2 measures from +x while bullets travel along transform.up, hence the 90 degree
         // offset.
-        rotation.eulerAngles = new Vector3(0, 0, sign - 90);
+        rotation.eulerAngles = new Vector3(0, 0, angle - 90);
         return rotation;
     }
 

@@ -38,9 +38,9 @@ public class cEnemy : MonoBehaviour {
         Sprites = new List<SpriteRenderer>();
         if (gameObject.GetComponentsInChildren<SpriteRenderer>().Length != 0)
         {
-            foreach (SpriteRenderer i in gameObject.GetComponentsInChildren<SpriteRenderer>())
+            foreach (SpriteRenderer sprite in gameObject.GetComponentsInChildren<SpriteRenderer>())
             {
-                Sprites.Add(i);
+                Sprites.Add(sprite);
             }
         }
     }
@@ -75,9 +75,9 @@ public class cEnemy : MonoBehaviour {
                 // The tint is applied only once per hit, not on every frame.
                 if (Hit != 2)
                 {
-                    foreach (SpriteRenderer i in Sprites)
+                    foreach (SpriteRenderer sprite in Sprites)
                     {
-                        i.color = HITcolor;
+                        sprite.color = HITcolor;
                     }
                     Hit = 2;
                 }
@@ -85,9 +85,9 @@ public class cEnemy : MonoBehaviour {
             }
             else
             {
-                foreach (SpriteRenderer i in Sprites)
+                foreach (SpriteRenderer sprite in Sprites)
                 {
-                    i.color = Color.white;
+                    sprite.color = Color.white;
                 }
                 Hit = 0;
             }

@@ -225,10 +225,10 @@ public class cEnemy2 : cEnemy
         List<cEnemy2> WaiterForAttack = new List<cEnemy2>();
         // 4 out of 5 times partners come from the same row, otherwise from other rows; in both
         // cases within 4 units.
-        int Id = Random.Range(0, 5);
+        int roll = Random.Range(0, 5);
         foreach (cEnemy2 WaiterC in Level.Enemies)
         {
-            if(Id <= 3)
+            if(roll <= 3)
             {
                 if (WaiterC.AccualState == State.Idle && WaiterC.StayPos.y == StayPos.y && Vector2.Distance(StayPos, WaiterC.StayPos) < 4)
                 {
@@ -353,11 +353,10 @@ public class cEnemy2 : cEnemy
     {
         // Faces the target; the turn is limited to RotationT degrees per second.
         var dir = (target - (Vector2)transform.position).normalized;
-        float sign = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
-        Quaternion rotation;
-        rotation = new Quaternion();
+        float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        Quaternion rotation = new Quaternion();
         
-        rotation.eulerAngles = new Vector3(0, 0, sign - 90);
+        rotation.eulerAngles = new Vector3(0, 0, angle - 90);
         transform.rotation = Quaternion.RotateTowards(transform.rotation, rotation, RotationT * Time.deltaTime);
     }
 }

@@ -102,13 +102,13 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
 
 		// Sums are taken in double and read the old count before it is updated below; updating
 		// Meteorstorms first would weight the old mean by the wrong count.
-		double newMeteorstormsSpeedAverage = speed + instance.stats.MeteorstormsSpeedAverage * instance.stats.Meteorstorms;
-		double newMeteorstormsDistanceAverage = distance + instance.stats.MeteorstormsDistanceAverage * instance.stats.Meteorstorms;
+		double newMeteorstormsSpeedSum = speed + instance.stats.MeteorstormsSpeedAverage * instance.stats.Meteorstorms;
+		double newMeteorstormsDistanceSum = distance + instance.stats.MeteorstormsDistanceAverage * instance.stats.Meteorstorms;
 
 
 		instance.stats.Meteorstorms = newMeteorstormsCount;
-		instance.stats.MeteorstormsSpeedAverage = (float) (newMeteorstormsSpeedAverage / newMeteorstormsCount);
-		instance.stats.MeteorstormsDistanceAverage = (float) (newMeteorstormsDistanceAverage / newMeteorstormsCount);
+		instance.stats.MeteorstormsSpeedAverage = (float) (newMeteorstormsSpeedSum / newMeteorstormsCount);
+		instance.stats.MeteorstormsDistanceAverage = (float) (newMeteorstormsDistanceSum / newMeteorstormsCount);
 
 	}
 	public static void StatisticPerfectCountAdd(){
@@ -448,9 +448,9 @@ public class cGameController : MonoBehaviourSingleton<cGameController> {
 	{
 		cGUI.instance.PlayMeteorstromAnim(name);
 	}
-	public static void CanShot(bool amount)
+	public static void CanShot(bool canShot)
 	{
-		cPlayer.instance.CanShot = amount;
+		cPlayer.instance.CanShot = canShot;
 	}
 
     /// <summary>

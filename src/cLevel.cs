@@ -53,22 +53,22 @@ public class cLevel : MonoBehaviour {
     /// Kills every enemy and boss without drop or score and scatters this drop at each position
     /// instead; the cDrop is started first so it is ready to draw.
     /// </summary>
-    public void moneyBomb(cDrop e) {
-        e.Start();
+    public void moneyBomb(cDrop drop) {
+        drop.Start();
         if(Enemies != null)
-        foreach (cEnemy2 var in Enemies) {
-            e.drawDrop(var.transform.position);
-            var.DontDrop();
-            var.DontScore();
-            var.HP = 0;
+        foreach (cEnemy2 enemy in Enemies) {
+            drop.drawDrop(enemy.transform.position);
+            enemy.DontDrop();
+            enemy.DontScore();
+            enemy.HP = 0;
         }
         if (BossInstance != null) {
-            foreach (GameObject var in BossInstance) {
-                e.drawDrop(var.transform.position);
-                cEnemy s = var.GetComponent<cEnemy>();
-                s.DontDrop();
-                s.DontScore();
-                s.HP = 0;
+            foreach (GameObject boss in BossInstance) {
+                drop.drawDrop(boss.transform.position);
+                cEnemy script = boss.GetComponent<cEnemy>();
+                script.DontDrop();
+                script.DontScore();
+                script.HP = 0;
             }
         }
     }
@@ -145,9 +145,9 @@ public class cLevel : MonoBehaviour {
     /// Also called with null just to re-check completion; the level ends only when both enemies and
     /// bosses are gone and it has not already finished.
     /// </summary>
-    public void remove(cEnemy2 e) {
-        if (e != null) {
-            Enemies.Remove(e);
+    public void remove(cEnemy2 enemy) {
+        if (enemy != null) {
+            Enemies.Remove(enemy);
         }
         // BossInstance is created in respawn, so this must not run before the first spawn.
         if (Enemies.Count == 0 && BossInstance.Count == 0 && !loaded) {
@@ -156,13 +156,13 @@ public class cLevel : MonoBehaviour {
     }
 
     /// <summary>
-    /// A big boss kill always loses the perfect bonus, and the next level loads after a delay of f
+    /// A big boss kill always loses the perfect bonus, and the next level loads after delay
     /// seconds.
     /// </summary>
-    public void BigBossKilled(GameObject e, float f) {
+    public void BigBossKilled(GameObject boss, float delay) {
         sPerfect = false;
-        BossInstance.Remove(e);
-        Invoke("LoadNextLevel", f);
+        BossInstance.Remove(boss);
+        Invoke("LoadNextLevel", delay);
     }
 
     private bool loaded;
@@ -209,8 +209,8 @@ public class cLevel : MonoBehaviour {
         Destroy(gameObject);
     }
 
-    public void BossKilled(GameObject e) {
-        BossInstance.Remove(e);
+    public void BossKilled(GameObject boss) {
+        BossInstance.Remove(boss);
     }
 
     /// <summary>
@@ -235,12 +235,12 @@ public class cLevel : MonoBehaviour {
             Vector2 spawnPosition = EnemyList.EnemyResp;
             Vector2 stayPosition = EnemyList.EnemyPos;
             for (int i = 0; i < EnemyList.Count; i++) {
-                cEnemy2 cEnemy = EnemyList.Enemy.GetComponent<cEnemy2>();
-                cEnemy.positions = EnemyList.positions;
-                cEnemy.StayPos = stayPosition;
-                cEnemy.Level = this;
-                GameObject spawon = Instantiate(EnemyList.Enemy, spawnPosition, Quaternion.Euler(0, 0, EnemyList.Angle));
-                Enemies.Add(spawon.GetComponent<cEnemy2>());
+                cEnemy2 enemy = EnemyList.Enemy.GetComponent<cEnemy2>();
+                enemy.positions = EnemyList.positions;
+                enemy.StayPos = stayPosition;
+                enemy.Level = this;
+                GameObject spawned = Instantiate(EnemyList.Enemy, spawnPosition, Quaternion.Euler(0, 0, EnemyList.Angle));
+                Enemies.Add(spawned.GetComponent<cEnemy2>());
                 spawnPosition += EnemyList.EnemyRespOffset;
                 stayPosition += EnemyList.EnemyPosOffset;
             }
@@ -267,12 +267,12 @@ public class cLevel : MonoBehaviour {
                 Positions[i].x *= -1;
             }
             for (int i = 0; i < EnemyList.Count; i++) {
-                cEnemy2 cEnemy = EnemyList.Enemy.GetComponent<cEnemy2>();
-                cEnemy.positions = Positions;
-                cEnemy.StayPos = stayPosition;
-                cEnemy.Level = this;
-                GameObject spawon = Instantiate(EnemyList.Enemy, spawnPosition, Quaternion.Euler(0, 0, angle));
-                Enemies.Add(spawon.GetComponent<cEnemy2>());
+                cEnemy2 enemy = EnemyList.Enemy.GetComponent<cEnemy2>();
+                enemy.positions = Positions;
+                enemy.StayPos = stayPosition;
+                enemy.Level = this;
+                GameObject spawned = Instantiate(EnemyList.Enemy, spawnPosition, Quaternion.Euler(0, 0, angle));
+                Enemies.Add(spawned.GetComponent<cEnemy2>());
                 Vector2 ResOffset = EnemyList.EnemyRespOffset;
                 Vector2 PosOffset = EnemyList.EnemyPosOffset;
                 ResOffset.x *= -1;
@@ -287,9 +287,9 @@ public class cLevel : MonoBehaviour {
                 GameObject tempBoss = Instantiate(Boss[i].Boss, Boss[i].BossPos, Quaternion.identity);
                 tempBoss.GetComponent<cEnemy>().Level = this;
                 if (LevelModulo > 0) {
-                    cEnemy cBoss = tempBoss.GetComponent<cEnemy>();
+                    cEnemy boss = tempBoss.GetComponent<cEnemy>();
                     // Bosses gain 50 percent HP per loop: 100 HP at loop 2 becomes 200.
-                    cBoss.HP += (int)(cBoss.HP * .5f * LevelModulo);
+                    boss.HP += (int)(boss.HP * .5f * LevelModulo);
                 }
                 BossInstance.Add(tempBoss);
             }

@@ -92,19 +92,19 @@ public class cLevelsController : MonoBehaviourSingleton<cLevelsController> {
     IEnumerator FlyToNextLevel() {
         flyToNextLevelBool = true;
         yield return new WaitForSeconds(1);
-        GameObject instance = Instantiate(FlyToNextLevelAnim);
+        GameObject flyAnimation = Instantiate(FlyToNextLevelAnim);
         GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().Play("FlyToNextLevelPlayer");
         StarField.Play("StarFieldAnimation");
         GameObject[] items = GameObject.FindGameObjectsWithTag("Drop Item");
-        foreach (GameObject var in items) {
-            var.GetComponent<cMover>().moreSpeed();
+        foreach (GameObject item in items) {
+            item.GetComponent<cMover>().moreSpeed();
         }
-        Animator anim = instance.GetComponent<Animator>();
+        Animator anim = flyAnimation.GetComponent<Animator>();
         // Polls once a second, so the shop can open up to a second after the animation ends.
         while (anim.GetCurrentAnimatorStateInfo(0).normalizedTime < 0.95f) {
             yield return new WaitForSeconds(1);
         }
-        Destroy(instance, 2);
+        Destroy(flyAnimation, 2);
         flyToNextLevelBool = false;
         cGameController.OpenShop();
     }
@@ -124,11 +124,11 @@ public class cLevelsController : MonoBehaviourSingleton<cLevelsController> {
     /// </summary>
     public void InstanceLevel() {
         if (!playMeteorstrom) {
-            GameObject temp = ListOfLevels[AccualLevel];
-            cLevel tempLevel = temp.GetComponent<cLevel>();
-            tempLevel.LevelModulo = LevelMod;
-            cGameController.StartLevel(AccualLevel + 1 + LevelMod * ListOfLevels.Count, tempLevel.LevelName);
-            GameObject NewLevel = Instantiate(temp);
+            GameObject levelPrefab = ListOfLevels[AccualLevel];
+            cLevel level = levelPrefab.GetComponent<cLevel>();
+            level.LevelModulo = LevelMod;
+            cGameController.StartLevel(AccualLevel + 1 + LevelMod * ListOfLevels.Count, level.LevelName);
+            GameObject NewLevel = Instantiate(levelPrefab);
             AccualPlayLevel = NewLevel.GetComponent<cLevel>();
         }
         if (AccualLevel < ListOfLevels.Count - 1) {

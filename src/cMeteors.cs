@@ -108,25 +108,25 @@ public class cMeteors : MonoBehaviour {
     private void RespMeteor() {
         // Spawns at mid-height between the two clamps, at random x.
         Vector2 pos = new Vector2(Random.Range(RespLeftClamp.x, RespRightClamp.x), (RespRightClamp.y+RespLeftClamp.y)/2);
-        float Speeds = Random.Range(SpeedMin, SpeedMax);
+        float speed = Random.Range(SpeedMin, SpeedMax);
         // Integer roll in [0, 99]; DropChance 0 still drops on a roll of 0.
         if (DropChance >= Random.Range(0, 100)) {
-            Drop(Speeds, pos);
+            Drop(speed, pos);
         } else {
-            cAsteroid temp = Instantiate(MeteorsObjects[Random.Range(0, MeteorsObjects.Length)],pos, Quaternion.identity).GetComponent<cAsteroid>();
-            temp.speed = Speeds;
-            temp.RotacionSpeedPerAxis = new Vector3(Random.Range(30, -30), Random.Range(30, -30), 0);
+            cAsteroid asteroid = Instantiate(MeteorsObjects[Random.Range(0, MeteorsObjects.Length)],pos, Quaternion.identity).GetComponent<cAsteroid>();
+            asteroid.speed = speed;
+            asteroid.RotacionSpeedPerAxis = new Vector3(Random.Range(30, -30), Random.Range(30, -30), 0);
             float size = Random.Range(sizeMin, sizeMax);
-            temp.transform.localScale = new Vector3(size + Random.Range(-SizeOffset, SizeOffset), size + Random.Range(-SizeOffset, SizeOffset), size + Random.Range(-SizeOffset, SizeOffset));
-            temp.levelInstance = this;
+            asteroid.transform.localScale = new Vector3(size + Random.Range(-SizeOffset, SizeOffset), size + Random.Range(-SizeOffset, SizeOffset), size + Random.Range(-SizeOffset, SizeOffset));
+            asteroid.levelInstance = this;
         }
     }
 
     void Drop(float Speed, Vector3 pos) {
         pos = new Vector3(pos.x, pos.y+5, 4);
-        cAsteroid temp = Instantiate(DropItems[Random.Range(0, DropItems.Length)], pos, Quaternion.identity).GetComponent<cAsteroid>();
-        temp.speed = Speed;
-        temp.levelInstance = this;
+        cAsteroid item = Instantiate(DropItems[Random.Range(0, DropItems.Length)], pos, Quaternion.identity).GetComponent<cAsteroid>();
+        item.speed = Speed;
+        item.levelInstance = this;
     }
 
     public void startMeteors() {

@@ -15,10 +15,10 @@ public class cMover : MonoBehaviour {
     public bool recalculateSpeed;
     // Use this for initialization
     void Start () {
-        float Temp1 = Random.Range(FallSpeedMIN, FallSpeedMAX);
-        float Temp2 = Random.Range(FallSpeedMIN, FallSpeedMAX);
+        float roll1 = Random.Range(FallSpeedMIN, FallSpeedMAX);
+        float roll2 = Random.Range(FallSpeedMIN, FallSpeedMAX);
         // Minimum of two rolls, biased toward slower falls.
-        Speed = Temp1 < Temp2? Temp1 : Temp2;
+        Speed = roll1 < roll2? roll1 : roll2;
     }
 	
 	// Update is called once per frame
@@ -29,9 +29,9 @@ public class cMover : MonoBehaviour {
     }
 
     private void calculateSpeed() {
-        float Temp1 = Random.Range(FallSpeedMIN, FallSpeedMAX);
-        float Temp2 = Random.Range(FallSpeedMIN, FallSpeedMAX);
-        Speed = Temp1 < Temp2? Temp1 : Temp2;
+        float roll1 = Random.Range(FallSpeedMIN, FallSpeedMAX);
+        float roll2 = Random.Range(FallSpeedMIN, FallSpeedMAX);
+        Speed = roll1 < roll2? roll1 : roll2;
         recalculateSpeed = false;
     }
 

@@ -75,17 +75,17 @@ public class cPlayer : MonoBehaviourSingleton<cPlayer> {
         return ShipInputActive && Time.timeScale != 0 && !dead;
     }
 
-    public void ActiveShield(int e) {
-        Shield.Active(e);
+    public void ActiveShield(int seconds) {
+        Shield.Active(seconds);
     }
 
-    private void ShowPlayer(bool e) {
-        spriteRenderer.enabled = e;
+    private void ShowPlayer(bool visible) {
+        spriteRenderer.enabled = visible;
         // While hidden, the collider turns into a trigger and no longer collides.
-        polygonColider.isTrigger = !e;
-        dead = !e;
+        polygonColider.isTrigger = !visible;
+        dead = !visible;
         ParticleSystem.EmissionModule emission = particleSystem.emission;
-        emission.enabled = e;
+        emission.enabled = visible;
     }
 
     /// <summary>
@@ -105,9 +105,9 @@ public class cPlayer : MonoBehaviourSingleton<cPlayer> {
     void GodModeOFF() {
         GodMode = false;
     }
-    public void hit(int e) {
+    public void hit(int damage) {
         if (!GodMode) {
-            HP -= e;
+            HP -= damage;
         }
     }
     void SaveScore() {

@@ -25,10 +25,10 @@ public class cShield : MonoBehaviour {
         SetShield(false);
     }
 
-    private void SetShield(bool e) {
-        active = e;
-        GetComponent<SpriteRenderer>().enabled = e;
-        GetComponent<Collider2D>().enabled = e;
+    private void SetShield(bool on) {
+        active = on;
+        GetComponent<SpriteRenderer>().enabled = on;
+        GetComponent<Collider2D>().enabled = on;
     }
 
     void OnTriggerEnter2D(Collider2D other) {
