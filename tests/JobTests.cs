@@ -8,10 +8,10 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test per job of ../shared/JOBS.md, numbered as there.</summary>
+/// <summary>One test per job of the game, in the order a game meets them.</summary>
 public class JobTests {
     [Fact]
-    public void J01_StartShowsTheHudThenTheFirstLevel() {
+    public void StartShowsTheHudThenTheFirstLevel() {
         G.Load();
         Engine.Frame();
         Assert.Equal(new[] { "0", G.Game.Lives.ToString(), "0", ((int)G.Player.speed).ToString() },
@@ -22,7 +22,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J02_WavesSpawnMirroredSettleSwayAttackShootAndReturn() {
+    public void WavesSpawnMirroredSettleSwayAttackShootAndReturn() {
         G.Load(seed: 1);
         Engine.Run(2.5f);
         Assert.Empty(G.Play.Enemies);
@@ -43,7 +43,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J03_AfterTheLastLevelTheFirstComesBackHarderWithAHigherNumber() {
+    public void AfterTheLastLevelTheFirstComesBackHarderWithAHigherNumber() {
         G.Load();
         int last = G.Levels.ListOfLevels.Count - 1;
         G.Levels.loadLevel = last;
@@ -59,7 +59,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J04_ALevelClearedBeforeAnySlotIsReachedIsPerfect() {
+    public void ALevelClearedBeforeAnySlotIsReachedIsPerfect() {
         G.Load();
         Engine.Run(3.3f);
         int score = G.Play.Enemies.Sum(e => e.Score);
@@ -75,7 +75,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J05_TheShipMovesWithTheAxisWithinTheClampButNotWhileDead() {
+    public void TheShipMovesWithTheAxisWithinTheClampButNotWhileDead() {
         G.Load();
         Engine.Frame();
         G.Player.hit(G.Player.HP);
@@ -91,7 +91,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J06_Fire1ShootsTheGunsPatternAtItsIntervalWithinTheAmmoCap() {
+    public void Fire1ShootsTheGunsPatternAtItsIntervalWithinTheAmmoCap() {
         G.Load();
         cGun gun = G.Player.GetComponent<cGun>();
         gun.CurrentGun = eGun.Triple;
@@ -110,7 +110,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J07_HitsDamageFlashPierceAndTheEdgesClearWhatPasses() {
+    public void HitsDamageFlashPierceAndTheEdgesClearWhatPasses() {
         G.Load();
         Engine.Run(3.3f);
         cEnemy2 a = G.Play.Enemies[0], b = G.Play.Enemies[1];
@@ -134,7 +134,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J08_AKilledEnemyScoresDropsExplodesCountsAndLeavesTheList() {
+    public void AKilledEnemyScoresDropsExplodesCountsAndLeavesTheList() {
         G.Load();
         G.Level(0).DropInstance.DropChance = 100;
         Engine.Run(3.3f);
@@ -150,7 +150,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J09_ABossRoamsFiresAndDiesWithASureDrop() {
+    public void ABossRoamsFiresAndDiesWithASureDrop() {
         G.Load();
         G.Levels.loadLevel = G.LevelWith<cBoss>();
         Engine.Run(3.3f);
@@ -166,7 +166,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J10_BigBossesShowTheirHpFireDropAndTheNextLevelComes10sLaterBoss3ClearsAndKillsOnTouch() {
+    public void BigBossesShowTheirHpFireDropAndTheNextLevelComes10sLaterBoss3ClearsAndKillsOnTouch() {
         G.Load();
         int i = G.LevelWith<cBigBoss1>();
         G.Levels.loadLevel = i;
@@ -207,7 +207,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J11_EachDropAppliesItsKindWhenPicked() {
+    public void EachDropAppliesItsKindWhenPicked() {
         G.Load();
         G.Game.Lives = 2;
         Engine.Frame();
@@ -246,7 +246,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J12_TheFullCrystalSetPaysTheBonusAndClearsTheIcons() {
+    public void TheFullCrystalSetPaysTheBonusAndClearsTheIcons() {
         G.Load();
         Engine.Frame();
         for (CrystalColor c = CrystalColor.Blue; c < CrystalColor.Silver; c++) {
@@ -259,7 +259,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J13_TheMeteorStormThrottlesWithFire1EndsWithItsResultAndTheNextLevel() {
+    public void TheMeteorStormThrottlesWithFire1EndsWithItsResultAndTheNextLevel() {
         G.Load();
         G.Levels.playMeteorstrom = true;
         Engine.Frame();
@@ -277,7 +277,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J14_TheShopOpensAfterTheFlyOutSellsAGunAndClosingStartsTheLevel() {
+    public void TheShopOpensAfterTheFlyOutSellsAGunAndClosingStartsTheLevel() {
         G.Load();
         G.Level(3).ShowShopAtStart = true;
         G.Levels.loadLevel = 3;
@@ -303,7 +303,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J15_ClosingTheShopWithSixCrystalsOffersTheRankUp() {
+    public void ClosingTheShopWithSixCrystalsOffersTheRankUp() {
         G.Load();
         G.Level(3).ShowShopAtStart = true;
         G.Levels.loadLevel = 3;
@@ -326,7 +326,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J16_DeathCostsALifeWithAShieldedRespawnUntilTheGameIsOver() {
+    public void DeathCostsALifeWithAShieldedRespawnUntilTheGameIsOver() {
         G.Load();
         Engine.Frame();
         int deaths = G.Game.Lives + 1;
@@ -352,7 +352,7 @@ public class JobTests {
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void J17_GameOverShowsTheScoreSavesTheStatisticsAndQuitOpensTheMenu(bool best) {
+    public void GameOverShowsTheScoreSavesTheStatisticsAndQuitOpensTheMenu(bool best) {
         G.Load();
         for (int i = 0; !best && i < 10; i++) {
             G.Profile.scoreTables.AddScore("X", 2000000, 0);
@@ -376,7 +376,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J18_RetriedGamesKeepTheBestScoresBestFirstInTheSavedProfile() {
+    public void RetriedGamesKeepTheBestScoresBestFirstInTheSavedProfile() {
         G.Load();
         foreach (var (name, score) in new[] { ("LOW", 500L), ("TOP", 900L), ("MID", 700L) }) {
             G.Game.Lives = 0;
@@ -395,7 +395,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J19_TheMenuShowsEveryTotalOfTheProfile() {
+    public void TheMenuShowsEveryTotalOfTheProfile() {
         G.Load("menu");
         GameSave.statisticsV2 s = G.Profile.statistic;
         (s.Deaths, s.KilledEnemies, s.KilledBoss, s.KilledBigBoss, s.ExtraBullets, s.ExtraSpeeds) = (1, 2, 3, 4, 5, 6);
@@ -407,7 +407,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J20_ANewProfileHasTheDefaultsAndShowFpsTurnsTheCounterOn() {
+    public void ANewProfileHasTheDefaultsAndShowFpsTurnsTheCounterOn() {
         G.Load();
         GameSave.Settings s = G.Profile.settings;
         Assert.Equal((60, 0, 2, false), (s.FPS, s.GraphLevel, s.Control, s.showFPS));
@@ -422,7 +422,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J21_TheCameraAspectIsClampedBetween16And17To9() {
+    public void TheCameraAspectIsClampedBetween16And17To9() {
         try {
             foreach (var (width, aspect) in new[] { (2400, 17f / 9), (1200, 16f / 9) }) {
                 Screen.width = width;
@@ -436,7 +436,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J22_OnlyTheChosenGunsPreviewIsShownAtItsTarget() {
+    public void OnlyTheChosenGunsPreviewIsShownAtItsTarget() {
         G.Load();
         G.Level(3).ShowShopAtStart = true;
         G.Levels.loadLevel = 3;
